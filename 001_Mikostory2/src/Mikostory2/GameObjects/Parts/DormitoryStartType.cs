@@ -1,0 +1,16 @@
+using Mirai.Common.Resources;
+using Mikostory2.GameObjects.Characters;
+using Mikostory2.GameObjects.Stages;
+
+namespace Mikostory2.GameObjects.Parts
+{
+	// Dormitory start type
+	public enum DormitoryStartType
+	{
+		/// <summary>
+		/// Manual is value 0 and is what an unset start type reads as.
+		/// </summary>
+		Manual,
+		FromDormitoryArea,
+	}
+}

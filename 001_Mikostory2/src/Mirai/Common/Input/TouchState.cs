@@ -1,0 +1,22 @@
+namespace Mirai.Common.Input
+{
+    public class TouchState
+    {
+        /// <summary>
+        /// Identifies one touch across frames.
+        /// </summary>
+        public object ID;
+        public TouchTarget Target;
+        public float X;
+        public float Y;
+
+        /// <summary>
+        /// Says which panel the touch came from, front or back.
+        /// </summary>
+        public enum TouchTarget
+        {
+            FrontPanel,
+            BackPanel
+        }
+    }
+}
