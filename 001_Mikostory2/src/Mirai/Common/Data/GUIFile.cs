@@ -1,7 +1,7 @@
 namespace Mirai.Common.Data
 {
-	using System.Collections.Generic;
-	using System.IO;
+	using global::System.Collections.Generic;
+	using global::System.IO;
 	using Mirai.Common.GUI;
 	
 	/// <summary>

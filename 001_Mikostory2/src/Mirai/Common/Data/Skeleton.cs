@@ -88,7 +88,7 @@ namespace Mirai.Common.Data
         /// Gets the all nodes.
         /// </summary>
         /// <value>The all nodes.</value>
-        public System.Collections.Generic.Dictionary<string, Node> AllNodes { get; private set; }
+        public global::System.Collections.Generic.Dictionary<string, Node> AllNodes { get; private set; }
 
         /// <summary>
         /// Gets the names of the models.
@@ -108,7 +108,7 @@ namespace Mirai.Common.Data
         {
             // Nodes are keyed by name; if two nodes share a name, the one read later replaces the
             // earlier entry.
-            this.AllNodes = new System.Collections.Generic.Dictionary<string, Node>();
+            this.AllNodes = new global::System.Collections.Generic.Dictionary<string, Node>();
 
             // Strings are length-prefixed UTF-8. Disposing the reader also closes the stream
             // passed in.

@@ -108,7 +108,7 @@ namespace Mirai.Common.GUI
             return localMatrix;
         }
 
-        protected override void Render(Matrix3x2 transform, System.Action<GUIRectRenderInformation> renderCallback)
+        protected override void Render(Matrix3x2 transform, global::System.Action<GUIRectRenderInformation> renderCallback)
         {
             renderCallback(new GUIRectRenderInformation(SpriteName,
                                                         Vertex0.ApplyTransform(ref transform, currentA),

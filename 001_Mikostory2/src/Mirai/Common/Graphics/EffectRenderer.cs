@@ -1,6 +1,6 @@
 namespace Mirai.Common.Graphics
 {
-	using System.Collections.Generic;
+	using global::System.Collections.Generic;
 
 	/// <summary>
 	/// エフェクトレンダラーです。

@@ -1,8 +1,7 @@
 namespace Mirai.Common.Graphics
 {
-	using System;
-	using System.Collections.Generic;
-	using Mirai.Common.Graphics.Internal;
+	using global::System;
+	using global::System.Collections.Generic;
 	
 	/// <summary>
 	/// ParticleRenderer class.

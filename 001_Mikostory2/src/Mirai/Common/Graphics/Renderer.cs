@@ -1,5 +1,4 @@
 using System;
-using Mirai.Common.Math;
 using Mirai.Common.System;
 
 namespace Mirai.Common.Graphics

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Mirai.Common.Data;
-using Mirai.Common.Data.Skeleton;
+using static Mirai.Common.Data.Skeleton;
 using Mirai.Common.Mathematics;
 using Mirai.Common.Util;
 namespace Mirai.Common.Graphics

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Mirai.Common.Math;
 using Mirai.Common.System;
 using Mirai.Common.Graphics;
 

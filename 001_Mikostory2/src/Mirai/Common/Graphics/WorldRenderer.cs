@@ -1,7 +1,7 @@
 namespace Mirai.Common.Graphics
 {
 	using SharpDX.Direct3D11;
-	using System.Drawing;
+	using global::System.Drawing;
 
 	/// <summary>
 	/// Base of EffectRenderer; adds no members of its own to Renderer.

@@ -9,14 +9,21 @@ namespace Mirai.Common.Input
         public TouchTarget Target;
         public float X;
         public float Y;
+    }
 
-        /// <summary>
-        /// Says which panel the touch came from, front or back.
-        /// </summary>
-        public enum TouchTarget
-        {
-            FrontPanel,
-            BackPanel
-        }
+    /// <summary>
+    /// Says which panel the touch came from, front or back.
+    /// </summary>
+    public enum TouchTarget
+    {
+        FrontPanel,
+        BackPanel,
+
+        // The game's tasks name the main panel by these names.
+        Left = FrontPanel,
+        Primary = FrontPanel,
+        Overlay01 = FrontPanel,
+        Pointer0 = FrontPanel,
+        ID0 = FrontPanel
     }
 }

@@ -2,6 +2,8 @@ using System.Windows.Forms;
 using SharpDX;
 using SharpDX.DirectInput;
 using Mirai.Common.Input;
+using KeyboardState = SharpDX.DirectInput.KeyboardState;
+using Key = SharpDX.DirectInput.Key;
 
 namespace Mirai.Win32.Input
 {

@@ -1,0 +1,1 @@
+placeholder 01-01.s
