@@ -257,7 +257,7 @@ namespace Mikostory2.GameObjects {
         }
 
         // Play audio at specific location
-        public object PlayAudio(string resource, float x, float z, float y) {
+        public object PlayAudio(string resource, float x, float z, float y = 0) {
             return this.Task.PlayFixedAudio(resource, x, z, y);
         }
 

@@ -4,53 +4,47 @@ using Mirai.Common.Resources;
 using Mirai.Common.Graphics;
 using Mirai.Common.Util;
 using Mirai.Common.Data;
+using Mikostory2.Tasks.System;
 
 namespace Mikostory2.Tasks {
-	public class LoadingTask : BaseGameTask {
+	public class LoadingTask : BaseTask {
 		const float LoadingAnimationSpeed = 1.2f;
 		const float LoadingAnimationSpeedEnd = 2.1f;
 		GUIRenderer renderer;
-		public CurtainRenderer Fader { get; set; }
+		public FaderTask Fader { get; set; }
 		public bool Ready { get; private set; }
 		
-		public LoadingTask() {
+		public LoadingTask() : base(null) {
 			Ready = false;
 			UpdateFunction = Initialize;
 		}
 		
+		public void SetTasks(FaderTask faderTask) {
+			Fader = faderTask;
+		}
+		
 		/// <summary>
-		/// Goes through several stages, one per update: wait for the atlases, then the GUI
-		/// description, then its textures. The renderer resolves atlas entries through
-		/// AtlasLoadTask, so the atlases have to be indexed first.
+		/// Loads the GUI description. The engine requests its textures through the atlas index that
+		/// AtlasLoadTask fills before this task is added, and calls back once all of them are ready.
 		/// </summary>
 		public void Initialize() {
-			var guiRequest = LoadResource("gui/loading.gui", null);
-			UpdateFunction = delegate {
-				if (AtlasLoadTask.IsFinished()) {
-					if (guiRequest.Ready) {
-						// dispatch request for texture bind
-						var loadRequests = LoadGUIResources(Resources["gui/loading.gui"]);
-						UpdateFunction = delegate {
-							if (loadRequests.All(r => r.Ready)) {
-								renderer = Graphics.CreateGUIRenderer(Resources["gui/loading.gui"]);
-								renderer.Priority = 101;
-								// Stays hidden until Run finds resources still loading.
-								renderer.Enabled = false;
-								Graphics.AddRenderer(renderer);
-								
-								Ready = true;
-								UpdateFunction = Run;
-							}
-						};
-					}
-				}
-			};
+			LoadResource("gui/loading.gui", delegate {
+				renderer = Graphics.CreateGUIRenderer(Resources["gui/loading.gui"]);
+				renderer.Priority = LayerPriority.LoadingRendererPriority;
+				// Stays hidden until Run finds resources still loading.
+				renderer.Enabled = false;
+				Graphics.AddRenderer(renderer);
+				
+				Ready = true;
+				UpdateFunction = Run;
+			});
+			UpdateFunction = delegate { };
 		}
 		
 		bool IsLoadingEnabled() {
 			// With no fader, the indicator is always allowed. With a fader, it is allowed only
-			// while its alpha is above zero.
-			if(Fader == null || Fader.A > 0) {
+			// while its opacity is above zero.
+			if(Fader == null || Fader.Opacity > 0) {
 				return true;
 			}
 			

@@ -3,18 +3,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using SharpDX.Direct3D11;
-using Mikostory2.Tasks.Audio;
 using Mirai.Common;
 using Mirai.Common.Audio;
-using Mirai.Common.Graphics3D;
-using Mirai.Common.Graphics3D.MMD;
-using Mirai.Common.Graphics3D.Shaders;
 using Mirai.Common.Input;
 using Mirai.Common.Resources;
 using Mirai.Common.System;
 using Mrs = Mirai.Common.Resources;
 using Mirai.Common.Util;
-using Mikostory2.Tasks.Graphics;
 using Mikostory2.Tasks.System;
 using Mikostory2.Tasks.Test;
 using Mikostory2.Tasks.Game;
@@ -165,9 +160,9 @@ namespace Mikostory2.Tasks
 		{
 			if (gameTask.UpdateFunction == null)
 			{
-				// A good ending goes straight back to the title without an ending screen; every
-				// other end type shows EndTask first.
-				if (gameTask.EndType == GameTask.GameEndType.Good)
+				// Quitting from the in-game menu (Abort) goes straight back to the title without an
+				// ending screen; every ending shows EndTask first.
+				if (gameTask.EndType == GameTask.EndTypeEnum.Abort)
 				{
 					// Start(false) here, where the boot and bad-ending paths pass true.
 					titleTask.Start(false);

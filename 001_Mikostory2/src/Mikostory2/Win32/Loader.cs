@@ -40,12 +40,14 @@ namespace Mikostory2.Win32
 		{
 			var resources = new System.ComponentModel.ComponentResourceManager(typeof(Mikostory2Form));
 			var provider = new RegistrySettingsProvider("taltalin", "mikostory2");
+			provider.Load();
 
 			var width = provider.GetInt("Width");
 			var height = provider.GetInt("Height");
 			// Any non-zero value means windowed. Full screen uses a borderless form sized to the
 			// saved client size.
 			var windowed = provider.GetInt("Windowed") != 0;
+			Net.UpdateCheck.Address = provider.GetString(RegistrySettingsProvider.WindowsKeys.UpdateAddress);
 
 			/* フォーム作成 */
 			gameForm = new Mikostory2Form();
@@ -67,7 +69,11 @@ namespace Mikostory2.Win32
 			/* ゲーム初期化 */
 			game = new Game(Platform.Win32);
 			game.SettingsProvider = provider;
+#if MIRAI_NULL_GRAPHICS
+			game.GraphicsProvider = new NullGraphicsProvider(gameForm.ClientSize.Width, gameForm.ClientSize.Height);
+#else
 			game.GraphicsProvider = new Direct3D11GraphicsProvider(gameForm);
+#endif
 			game.AudioProvider = new XAudio2AudioProvider();
 			game.InputProvider = new DirectInputInputProvider(gameForm);
 			game.ResourceProvider = new Win32ResourceProvider();
@@ -99,6 +105,7 @@ namespace Mikostory2.Win32
 				// ゲーム画面の幅と高さを保存
 				game.SettingsProvider.SetValue("Width", deviceWidth);
 				game.SettingsProvider.SetValue("Height", deviceHeight);
+				game.SettingsProvider.Save();
 			};
 
 			// フォアグラウンドになったらゲームを再生。

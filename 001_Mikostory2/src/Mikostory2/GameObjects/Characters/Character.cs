@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Mirai.Common.Core;
 using Mirai.Common.Graphics;
 using Mirai.Common.Input;
 using Mirai.Common.Mathematics;
 using Mirai.Common.Physics;
-using Mirai.Common.Sound;
 using Mirai.Common.System;
 using Mirai.Common.Util;
-using Mikostory2.GameObjects.Backgrounds;
-using Mikostory2.GameObjects.Effects;
 using Mikostory2.Tasks.Game;
 
 namespace Mikostory2.GameObjects.Characters
@@ -2307,7 +2303,7 @@ namespace Mikostory2.GameObjects.Characters
 
 				// When follow is true, this character is passed to PlayAudio as the object the
 				// voice is tied to. Otherwise null is passed.
-				this.CurrentVoice = PlayAudio(voice, follow ? (GameObject)this : null);
+				this.CurrentVoice = PlayAudio(voice, follow ? this : null);
 				if (callback != null)
 				{
 					// The callback fires after the voice length plus additionalTime (0.3 s by

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Mikostory2.Tasks.Game;
 using Mirai.Common.Graphics;
 using Mirai.Common.Mathematics;
-using Mirai.Common.Script;
 using Mirai.Common.Util;
 using Mirai.Win32.Input;
 

@@ -3,9 +3,6 @@ using Mikostory2.Tasks;
 using Mikostory2.Tasks.Game;
 using Mirai.Common.Resources;
 using SharpDX;
-using Mirai.Common.Graphics3D.MMD;
-using Mikostory2.Tasks.Graphics;
-using Mirai.Common.Graphics3D;
 
 namespace Mikostory2.GameObjects.Characters
 {

@@ -2,7 +2,7 @@ using System;
 using Mikostory2.GameObjects.Characters;
 using Mikostory2.GameObjects.Stages;
 using Mikostory2.Tasks.Game;
-using Mikostory2.GameObjects.Stages.StageSchool;
+using static Mikostory2.GameObjects.Stages.StageSchool;
 using Mirai.Common.Util;
 using Mikostory2.Data;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using Mikostory2.Data;
 using Mikostory2.GameObjects.Characters;
 using Mikostory2.GameObjects.Stages;
-using Mikostory2.GameObjects.Stages.Syouji;
+using static Mikostory2.GameObjects.Stages.Syouji;
 using Mikostory2.Tasks.Game;
 using Mirai.Common;
 using Mirai.Common.Graphics;

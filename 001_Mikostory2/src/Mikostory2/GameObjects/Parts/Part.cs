@@ -2,8 +2,6 @@ using System;
 using Mikostory2;
 using Mikostory2.Util;
 using Mikostory2.Tasks.Game;
-using Mikostory2.GameObjects.Parts.P_Fragments;
-using Mirai.Common.Rendering.ViewObjects;
 using Mirai.Common.Util;
 using SharpDX.DirectInput;
 

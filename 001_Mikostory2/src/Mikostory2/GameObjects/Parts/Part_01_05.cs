@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using Mirai.Common.Util;
-using Mirai.Common.Display;
 using Mirai.Common.Physics;
 using Mikostory2.GameObjects.Stages;
 using Mikostory2.GameObjects.Characters;
-using Mikostory2.GameObjects.Cameras;
-using Mikostory2.GameObjects.Stages.Syouji;
+using static Mikostory2.GameObjects.Stages.Syouji;
 
 
 namespace Mikostory2.GameObjects.Parts
@@ -388,7 +386,7 @@ namespace Mikostory2.GameObjects.Parts
                     {
                         Kaede.MovementLocked = false;
                         Yuka.PlayVoice(
-                            "voice/01-06-032-U.voc");
+                            "voice/01-06-032-U.voc", null);
 
                     },
                         0.4f);

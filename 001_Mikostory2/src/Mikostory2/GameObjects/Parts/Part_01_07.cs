@@ -1,19 +1,8 @@
 using Mikostory2.GameObjects.Stages;
 using Mikostory2.GameObjects.Characters;
-using Mikostory2.GameObjects.Items;
-using Mikostory2.GameObjects.Backgrounds;
-using Mikostory2.GameObjects.UserInterfaces;
-using Mikostory2.GameObjects.Narrators;
-using Mikostory2.GameObjects.Effects;
 using Microsoft.Win32;
-using Mikostory2.GameObjects.Popups;
-using Mikostory2.GameObjects.QuickTimes;
 using Mirai.Common;
-using Mikostory2.GameObjects.Popups.In_Game;
-using Mikostory2.GameObjects.Popups.Menu;
-using Mirai.Common.Maths;
 using Mikostory2.Tasks.Game;
-using Mikostory2.GameObjects.UserInterfaces.In_Game;
 
 namespace Mikostory2.GameObjects.Parts
 {

@@ -1,10 +1,7 @@
 using Mikostory2.Tasks;
 using Mikostory2.Tasks.Game;
-using Mikostory2.GameObjects.Scripting;
 using Mikostory2.GameObjects.Stages;
 using Mikostory2.GameObjects.Characters;
-using Mikostory2.Tasks.Graphics;
-using Mirai.Common.Graphics3D;
 using Mirai.Common.Resources;
 
 namespace Mikostory2.GameObjects.Parts
@@ -17,7 +14,7 @@ namespace Mikostory2.GameObjects.Parts
 		//! Builds a new part.
 		//! @param task The game task instance.
 		public Part_02_07(GameTask task)
-			: base(task, Stages.StageType.Dormitory, Stages.StageTime.Night)
+			: base(task, StageType.Dormitory, StageTime.Night)
 		{
 
 		}
@@ -25,7 +22,7 @@ namespace Mikostory2.GameObjects.Parts
 		protected override void ConfigurePart()
 		{
 			// The dormitory scene needs Yuu and Sanae loaded.
-			RequireCharacters(Dormitory, characters: new[] { Yuu, Sanae });
+			RequireCharacters(Dormitory, characters: new Character[] { Yuu, Sanae });
 		}
 
 		protected override void BeginPart()

@@ -12,7 +12,7 @@ namespace Mikostory2.GameObjects.Parts
 	{
 		bool yorozuyaFirst, shotenFirst;
 		public Part_04_08(Tasks.Game.GameTask task)
-			: base(task, Stages.StageType.Village, Stages.StageTime.Afternoon)
+			: base(task, GameObjects.Stages.StageType.Village, GameObjects.Stages.StageTime.Afternoon)
 		{
 			// Both flags start true, meaning each shop still has its first-visit lines to play.
 			yorozuyaFirst = shotenFirst = true;
@@ -21,7 +21,7 @@ namespace Mikostory2.GameObjects.Parts
 		protected override void ConfigurePart()
 		{
 			UseDefaultBGM = true;
-			RequireCharacters(Village, characters: new[] { Yuu, Sanae });
+			RequireCharacters(Village, characters: new Character[] { Yuu, Sanae });
 			// 04-09-005 and 04-09-007 are played below but are not loaded here.
 			LoadResource("voice/04-09-001-K.voc");
 			LoadResource("voice/04-09-002-K.voc");
@@ -53,11 +53,11 @@ namespace Mikostory2.GameObjects.Parts
 			{
 				// The door slides open under script control, and sliding is re-enabled 2.8 s
 				// later.
-				Village.SyokuhinDoorL.SlideType = Stages.Syouji.SyoujiSlideType.Disabled;
+				Village.SyokuhinDoorL.SlideType = GameObjects.Stages.Syouji.SyoujiSlideType.Disabled;
 				Village.SyokuhinDoorL.Open();
 				Wait(2.8f, delegate
 				{
-					Village.SyokuhinDoorL.SlideType = Stages.Syouji.SyoujiSlideType.Enabled;
+					Village.SyokuhinDoorL.SlideType = GameObjects.Stages.Syouji.SyoujiSlideType.Enabled;
 					Wait(0.5f, delegate
 					{
 						// Placing them at (100, 100) takes them out of the scene without removing
@@ -69,10 +69,10 @@ namespace Mikostory2.GameObjects.Parts
 			});
 			// All four doors are locked against sliding so the shop handlers below control the
 			// scene.
-			Village.FukuyaDoorL.SlideType = Stages.Syouji.SyoujiSlideType.Disabled;
-			Village.ShotenDoorL.SlideType = Stages.Syouji.SyoujiSlideType.Disabled;
-			Village.SyokuhinDoorL.SlideType = Stages.Syouji.SyoujiSlideType.Disabled;
-			Village.YorozuyaDoorL.SlideType = Stages.Syouji.SyoujiSlideType.Disabled;
+			Village.FukuyaDoorL.SlideType = GameObjects.Stages.Syouji.SyoujiSlideType.Disabled;
+			Village.ShotenDoorL.SlideType = GameObjects.Stages.Syouji.SyoujiSlideType.Disabled;
+			Village.SyokuhinDoorL.SlideType = GameObjects.Stages.Syouji.SyoujiSlideType.Disabled;
+			Village.YorozuyaDoorL.SlideType = GameObjects.Stages.Syouji.SyoujiSlideType.Disabled;
 			Village.OnFukuya = OnFukuya;
 			Village.OnShoten = OnShoten;
 			Village.OnSyokuhin = OnSyokuhin;

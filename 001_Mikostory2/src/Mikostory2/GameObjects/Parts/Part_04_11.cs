@@ -5,12 +5,9 @@ using SharpCore = Mirai.Common.System;
 using Mirai.Common.Graphics;
 using Mirai.Common.Input;
 using Mirai.Common.Mathematics;
-using Mirai.Common.Terminal;
 
 using Mikostory2.Data;
 using Mikostory2.GameObjects.Characters;
-using Mikostory2.GameObjects.Items;
-using Mikostory2.GameObjects.Meganes;
 using Mikostory2.GameObjects.Stages;
 using Mikostory2.Tasks.Game;
 

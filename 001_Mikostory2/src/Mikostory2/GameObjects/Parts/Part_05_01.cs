@@ -5,15 +5,12 @@ using SharpCore = Mirai.Common.System;
 using Mirai.Common.Graphics;
 using Mirai.Common.Input;
 using Mirai.Common.Mathematics;
-using Mirai.Common.Terminal;
 using Mirai.Common.Util;
 
 using Mikostory2.Data;
 using Mikostory2.GameObjects.Characters;
-using Mikostory2.GameObjects.Items;
-using Mikostory2.GameObjects.Meganes;
 using Mikostory2.GameObjects.Stages;
-using Mikostory2.GameObjects.Stages.Syouji;
+using static Mikostory2.GameObjects.Stages.Syouji;
 using Mikostory2.Tasks.Game;
 
 namespace Mikostory2.GameObjects.Parts
@@ -118,8 +115,8 @@ namespace Mikostory2.GameObjects.Parts
 
         private void OnTalkYuu()
         {
-            // Talking only starts when the player is in Yuu's room.
-            if (Dormitory.CurrentRoom != StageDormitory.RoomType.Yuu)
+            // Talking only starts when the player is in the Ima, where Yuu sits.
+            if (Dormitory.CurrentRoom != StageDormitory.RoomType.Ima)
             {
                 return;
             }

@@ -1,19 +1,6 @@
-using Mikostory2.RenderObjects;
 using Mirai.Common.Mathematics;
-using Mikostory2.GameObjects.Nodes;
 using Mikostory2.GameObjects.Characters;
-using Mikostory2.Resource.Loader;
 using Mikostory2.GameObjects.Stages;
-using Mikostory2.GameObjects.BGMs;
-using Mikostory2.GameObjects.SoundEffects;
-using Mikostory2.Resource.Files.Systems;
-using Mikostory2.Resource.Files.Characters;
-using Mikostory2.Resource.Files.Cultivations;
-using Mikostory2.Resource.Files.Scripts;
-using Mirai.Common.Mathematics.Interpolation;
-using Mikostory2.Scripts;
-using Mikostory2.Input.Events;
-using Mikostory2.Tasks.Misc;
 using Mikostory2.Data;
 
 namespace Mikostory2.GameObjects.Parts

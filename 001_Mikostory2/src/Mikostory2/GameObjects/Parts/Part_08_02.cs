@@ -1,8 +1,6 @@
-using Mikostory2.GameObjects.Characters.Player;
 using Mikostory2.GameObjects.Stages;
 using Mirai.Common.Util;
-using Mirai.Common.Math;
-using Mikostory2.GameObjects.Stages.Syouji;
+using static Mikostory2.GameObjects.Stages.Syouji;
 using Mikostory2.Data;
 
 namespace Mikostory2.GameObjects.Parts

@@ -1,6 +1,5 @@
 using Mikostory2.GameObjects.Stages;
 using Mikostory2.Data;
-using Mikostory2.GameObjects.Characters.Player;
 using Mikostory2.Tasks.Game;
 
 namespace Mikostory2.GameObjects.Parts

@@ -1,16 +1,9 @@
 using System;
-using Mikostory2.GameObjects.Characters.Player;
 using Mikostory2.GameObjects.Stages;
 using Mirai.Common.Util;
-using Mirai.Common.Math;
-using Mikostory2.GameObjects.Stages.Syouji;
+using static Mikostory2.GameObjects.Stages.Syouji;
 using Mikostory2.Data;
-using Mirai.Common.Graphics.D3D;
-using Mikostory2.GameObjects.Stages.Area;
 using Mirai.Common.System;
-using Mikostory2.Tasks.Message;
-using Mikostory2.Tasks.Parts;
-using Mirai.Common.Exceptions;
 
 namespace Mikostory2.GameObjects.Parts
 {

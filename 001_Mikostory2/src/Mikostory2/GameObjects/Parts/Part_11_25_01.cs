@@ -1,12 +1,7 @@
-using Mirai.Common.Data.Mkss;
 using Mirai.Common.Graphics;
 
 using Mikostory2.GameObjects.Characters;
-using Mikostory2.GameObjects.BgObjects;
-using Mikostory2.GameObjects.Expressions;
-using Mikostory2.GameObjects.Items;
 using Mikostory2.GameObjects.Stages;
-using Mikostory2.GameObjects.States;
 using Mikostory2.Tasks.Game;
 
 namespace Mikostory2.GameObjects.Parts

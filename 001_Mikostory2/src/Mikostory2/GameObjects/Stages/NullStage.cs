@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using Mikostory2.Tasks.Game;
-using Mikostory2.GameObjects.Enemies;
-using Mikostory2.GameObjects.Items;
 using Mikostory2.GameObjects.Characters;
 using Mirai.Common.Graphics;
 

@@ -4,7 +4,6 @@ namespace Mikostory2.GameObjects.Stages
 	using System.Collections.Generic;
 	using System.Linq;
 	using Mikostory2.GameObjects.Characters;
-	using Mikostory2.Tasks.Common;
 	using Mikostory2.Tasks.Game;
 	using Mirai.Common.Graphics;
 	using Mirai.Common.Physics;

@@ -2,15 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Mirai.Common.Util;
-using Mirai.Common.Loader;
 using Mikostory2.Tasks.Game;
 using Mikostory2.GameObjects.Characters;
 using Mirai.Common.Physics;
 using Mirai.Common.Graphics;
-using Mirai.Common.UI;
-using Mirai.Common.UI.Widgets;
-using Mirai.Common.UI.Widgets.Animations;
-using Mikostory2.Loader;
 
 namespace Mikostory2.GameObjects.Stages
 {
@@ -1218,10 +1213,10 @@ namespace Mikostory2.GameObjects.Stages
 
 				Kaede.Stop();
 				Kaede.MovementLocked = true;
-				// Movement stays locked until the IdleHands action finishes and its callback
+				// Movement stays locked until the prayer (Inori) action finishes and its callback
 				// switches to IdleLoop and unlocks. If that callback never runs, Kaede cannot move
 				// again.
-				Kaede.SetAction(IdleAction.IdleHands, () =>
+				Kaede.SetAction(IdleAction.Inori, () =>
 				{
 					Kaede.SetAction(IdleAction.IdleLoop);
 					Kaede.MovementLocked = false;

@@ -7,7 +7,6 @@ using Mirai.Common.Physics;
 using Mirai.Common.Util;
 using Mikostory2.Tasks;
 using Mikostory2.Tasks.Game;
-using Mikostory2.Tasks.Service;
 using Mikostory2.GameObjects.Characters;
 
 namespace Mikostory2.GameObjects.Stages

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Mirai.Common.Input;
 using Mirai.Common.Graphics;
-using Mirai.Common.Sound;
 using Mirai.Common.Physics;
 using Mikostory2.GameObjects.Characters;
 

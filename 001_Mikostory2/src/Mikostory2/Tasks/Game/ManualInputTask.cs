@@ -4,7 +4,6 @@ using Mikostory2.Data;
 using Mikostory2.GameObjects.Characters;
 using Mirai.Common.System;
 using Mirai.Common.Graphics;
-using Mirai.Common.Graphics.Internal;
 using Mirai.Common.Input;
 using Mirai.Common.Util;
 

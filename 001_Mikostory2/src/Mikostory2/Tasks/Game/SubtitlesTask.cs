@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Mirai.Common.Data;
 using Mirai.Common.Graphics;
-using Mirai.Common.State;
 namespace Mikostory2.Tasks.Game
 {
 	public class SubtitlesTask : Mirai.Common.System.BaseTask

@@ -1120,7 +1120,7 @@ namespace Mikostory2.Tasks.System
                 // With no save, Start is moved 100 units up into the freed space and the other
                 // three items are disabled.
                 guiCenterRenderer.Hierarchy["root/controls/start"].LocalTransformEnabled = true;
-                guiCenterRenderer.Hierarchy["root/controls/start"].LocalTransform = Mirai.Common.Mathematics.Matrix3x2.Translation(0, -100);
+                guiCenterRenderer.Hierarchy["root/controls/start"].LocalTransform = Matrix3x2.Translation(0, -100);
                 guiCenterRenderer.Hierarchy["root/controls/continue"].Enabled = false;
                 guiCenterRenderer.Hierarchy["root/controls/load"].Enabled = false;
                 guiCenterRenderer.Hierarchy["root/controls/extras"].Enabled = false;

@@ -6,6 +6,7 @@ using Mirai.Common.Physics;
 using Mirai.Common.Util;
 using System.Drawing;
 using System.Drawing.Imaging;
+using PointF = System.Drawing.PointF;
 
 namespace Mikostory2.Win32.Debug
 {

@@ -52,7 +52,7 @@ namespace Mirai.Common.Audio
 
         public abstract void StopSFX(Object sfxEntry);
         
-        public abstract void SetSFXParameters(Object sfxEntry, float volume, float pan);
+        public abstract void SetSFXParameters(Object sfxEntry, float volume = 1.0f, float pan = 0.0f);
 
         /// <summary>
         /// False once the sound was stopped or removed after finishing, so callers should check

@@ -249,8 +249,26 @@ namespace Mirai.Win32.Graphics
 		{
 			// The byte array is read as an image file in memory; the returned view owns the only
 			// reference the caller keeps, so UnloadTexture must free both.
-			var resource = SharpDX.Direct3D11.Resource.FromMemory(device, intermediateData as byte[]);
-			return new ShaderResourceView(device, resource);
+			// SharpDX 4 has no D3DX loader, so the image is decoded by System.Drawing into BGRA pixels.
+			using (var bitmap = new Bitmap(new System.IO.MemoryStream(intermediateData as byte[])))
+			{
+				var pixels = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+				var resource = new Texture2D(device, new Texture2DDescription()
+				{
+					Width = bitmap.Width,
+					Height = bitmap.Height,
+					MipLevels = 1,
+					ArraySize = 1,
+					Format = Format.B8G8R8A8_UNorm,
+					SampleDescription = new SampleDescription(1, 0),
+					Usage = ResourceUsage.Immutable,
+					BindFlags = BindFlags.ShaderResource,
+					CpuAccessFlags = CpuAccessFlags.None,
+					OptionFlags = ResourceOptionFlags.None
+				}, new DataRectangle(pixels.Scan0, pixels.Stride));
+				bitmap.UnlockBits(pixels);
+				return new ShaderResourceView(device, resource);
+			}
 		}
 
 		/// <summary>

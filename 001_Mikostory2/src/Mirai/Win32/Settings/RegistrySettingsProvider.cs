@@ -12,6 +12,7 @@ namespace Mirai.Win32.Settings
         private const int DefaultWidth = 960;
         private const int DefaultHeight = 544;
         private const bool DefaultWindowed = true;
+        private const string DefaultUpdateAddress = "http://127.0.0.1:8000/version.txt";
 
         /// <summary>
         /// Booleans are stored as a DWord, 1 or 0, since Save writes only int and string kinds.
@@ -28,6 +29,7 @@ namespace Mirai.Win32.Settings
             this.DefaultSettings.Add(WindowsKeys.Windowed, DWordWindowed);
             this.DefaultSettings.Add(WindowsKeys.Width, DefaultWidth);
             this.DefaultSettings.Add(WindowsKeys.Height, DefaultHeight);
+            this.DefaultSettings.Add(WindowsKeys.UpdateAddress, DefaultUpdateAddress);
         }
 
         public override void Save()
@@ -93,6 +95,7 @@ namespace Mirai.Win32.Settings
             public const string Windowed = "Windowed";
             public const string Width = "Width";
             public const string Height = "Height";
+            public const string UpdateAddress = "UpdateAddress";
         }
     }
 }

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+
+using Mikostory2.Tasks.Game;
+
+namespace Mikostory2.GameObjects.Characters
+{
+    /// <summary>
+    /// Yuu's model setup, which also attaches a glasses model.
+    /// </summary>
+    public class CharacterYuu : Character
+    {
+        public CharacterYuu(GameTask task)
+            : base(task, CharacterType.Yuu)
+        {
+        }
+
+        public override float BreatheSpeed
+        {
+            get
+            {
+                return 1.0f;
+            }
+        }
+
+        public override float StandPositionY
+        {
+            get
+            {
+                return 0.0f;
+            }
+        }
+
+        public override List<string> GetRequiredResources()
+        {
+            // The common resources come first and the character's own parts are added after them.
+            List<string> result = GetCommonResources();
+            result.Add("character/yuu_eyebrows.km");
+            result.Add("character/yuu_eyes.km");
+            result.Add("character/yuu_eyes_closed.km");
+            result.Add("character/yuu_mouth.km");
+            result.Add("character/yuu_mouth_a.km");
+            result.Add("character/yuu_mouth_i.km");
+            result.Add("character/yuu_hand.km");
+            result.Add("character/yuu_lower.km");
+            result.Add("character/yuu_megane.km");
+            result.Add("character/yuu_upper.km");
+            result.Add("character/yuu.tex");
+
+            return result;
+        }
+
+        public override void ResetObjects()
+        {
+            base.ResetObjects();
+
+            // Clearing the models first keeps repeated resets from stacking duplicates.
+            Renderer.ClearModels();
+
+            // Kept as entries so blinking and mouth shapes can be switched later.
+            EyesOpenEntry = Renderer.AttachModel(Resources["character/yuu_eyes.km"]);
+            EyesClosedEntry = Renderer.AttachModel(Resources["character/yuu_eyes_closed.km"]);
+            MouthUEntry = Renderer.AttachModel(Resources["character/yuu_mouth.km"]);
+            MouthAEntry = Renderer.AttachModel(Resources["character/yuu_mouth_a.km"]);
+            MouthIEntry = Renderer.AttachModel(Resources["character/yuu_mouth_i.km"]);
+
+            Renderer.AttachModel(Resources["character/yuu_eyebrows.km"]);
+            Renderer.AttachModel(Resources["character/yuu_hand.km"]);
+            Renderer.AttachModel(Resources["character/yuu_lower.km"]);
+            Renderer.AttachModel(Resources["character/yuu_megane.km"]);
+            Renderer.AttachModel(Resources["character/yuu_upper.km"]);
+
+            // Runs after every model is attached.
+            ProcessObjectsCommon();
+
+            Renderer.TextureDictionary["yuu"] = Resources["character/yuu.tex"];
+
+            Renderer.PositionY = StandPositionY;
+            Renderer.Scaling = 0.75f;
+            Renderer.Time = 0;
+
+            // Reset is called last so it applies to the rebuilt models.
+            Reset();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Mikostory2.Tasks.Game;
+using Mikostory2.GameObjects.Stages;
+
+namespace Mikostory2.GameObjects.Parts
+{
+	/// <summary>
+	/// 07-03: scene in the school area by day; plays script/07-03.s and moves on to Part_07_03_01.
+	/// </summary>
+	public class Part_07_03 : ScriptedPart
+	{
+		public Part_07_03(GameTask task) : base(task, StageType.SchoolArea, StageTime.Day)
+		{
+		}
+
+		protected override void ConfigurePart()
+		{
+			RequireCharacters(SchoolArea, TsukasaF, TsukasaM, Kiki, Tama);
+		}
+
+		protected override void BeginPart()
+		{
+			GameMode = GameMode.Automatic;
+			RunScript("script/07-03.s", true);
+		}
+
+		protected override void OnNextPart()
+		{
+			ChangePart(typeof(Part_07_03_01));
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using Mikostory2.Tasks.Game;
+using Mikostory2.GameObjects.Stages;
+
+namespace Mikostory2.GameObjects.Parts
+{
+	/// <summary>
+	/// 08-07: scene in the dormitory by day; plays script/08-07.s and moves on to Part_08_10.
+	/// </summary>
+	public class Part_08_07 : ScriptedPart
+	{
+		public Part_08_07(GameTask task) : base(task, StageType.Dormitory, StageTime.Day)
+		{
+		}
+
+		protected override void ConfigurePart()
+		{
+			RequireCharacters(Dormitory, Sanae, Yuu);
+		}
+
+		protected override void BeginPart()
+		{
+			GameMode = GameMode.Automatic;
+			RunScript("script/08-07.s", true);
+		}
+
+		protected override void OnNextPart()
+		{
+			ChangePart(typeof(Part_08_10));
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using Mikostory2.Tasks.Game;
+using Mikostory2.GameObjects.Stages;
+
+namespace Mikostory2.GameObjects.Parts
+{
+	/// <summary>
+	/// 09-01: scene in the dormitory by day; plays script/09-01.s and moves on to Part_09_02.
+	/// </summary>
+	public class Part_09_01 : ScriptedPart
+	{
+		public Part_09_01(GameTask task) : base(task, StageType.Dormitory, StageTime.Day)
+		{
+		}
+
+		protected override void ConfigurePart()
+		{
+			RequireCharacters(Dormitory, Sanae, Yuu);
+		}
+
+		protected override void BeginPart()
+		{
+			GameMode = GameMode.Automatic;
+			RunScript("script/09-01.s", true);
+		}
+
+		protected override void OnNextPart()
+		{
+			ChangePart(typeof(Part_09_02));
+		}
+	}
+}

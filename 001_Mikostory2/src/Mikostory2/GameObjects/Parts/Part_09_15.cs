@@ -1,0 +1,31 @@
+using Mikostory2.Tasks.Game;
+using Mikostory2.GameObjects.Stages;
+
+namespace Mikostory2.GameObjects.Parts
+{
+	/// <summary>
+	/// 09-15: scene in the school by day; plays script/09-15.s and moves on to Part_09_17.
+	/// </summary>
+	public class Part_09_15 : ScriptedPart
+	{
+		public Part_09_15(GameTask task) : base(task, StageType.School, StageTime.Day)
+		{
+		}
+
+		protected override void ConfigurePart()
+		{
+			RequireCharacters(School, TsukasaF, TsukasaM, Tama);
+		}
+
+		protected override void BeginPart()
+		{
+			GameMode = GameMode.Automatic;
+			RunScript("script/09-15.s", true);
+		}
+
+		protected override void OnNextPart()
+		{
+			ChangePart(typeof(Part_09_17));
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using Mikostory2.Tasks.Game;
+using Mikostory2.GameObjects.Stages;
+
+namespace Mikostory2.GameObjects.Parts
+{
+	/// <summary>
+	/// 10-07: scene in the school area by day; plays script/10-07.s and moves on to Part_10_08.
+	/// </summary>
+	public class Part_10_07 : ScriptedPart
+	{
+		public Part_10_07(GameTask task) : base(task, StageType.SchoolArea, StageTime.Day)
+		{
+		}
+
+		protected override void ConfigurePart()
+		{
+			RequireCharacters(SchoolArea, TsukasaF, TsukasaM);
+		}
+
+		protected override void BeginPart()
+		{
+			GameMode = GameMode.Automatic;
+			RunScript("script/10-07.s", true);
+		}
+
+		protected override void OnNextPart()
+		{
+			ChangePart(typeof(Part_10_08));
+		}
+	}
+}
