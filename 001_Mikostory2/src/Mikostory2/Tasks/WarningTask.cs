@@ -15,14 +15,15 @@ namespace Mikostory2.Tasks
 		private CurtainRenderer faderRenderer;
 
 		public WarningTask()
+			: base(null)
 		{
 			UpdateFunction = Initialize;
 		}
 
 		private void Initialize()
 		{
-			LoadResources ("font/gothic_m.fnm",
-			              "font/gothic_m_0.tex");
+			LoadResources (new[] {"font/gothic_m.fnm",
+			              "font/gothic_m_0.tex"});
 			// Renderers are built only once both font resources are loaded; until then
 			// UpdateFunction stays Initialize.
 			WaitForResources(delegate
