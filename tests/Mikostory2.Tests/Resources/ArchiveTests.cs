@@ -67,7 +67,7 @@ namespace Mikostory2.Tests
             Assert.Equal(2, ((Motion)Load("character/idle.ka", ResourceType.Motion)).FrameCount);
             Assert.NotEmpty(((PCMAudioData)Load("sfx/menu_ok.sfx", ResourceType.SFX)).PCMData);
             Assert.IsType<PCMAudioData>(Load("bgm/bgm_title.bgm", ResourceType.BGM));
-            Assert.Equal("", Load("script/02-06.s", ResourceType.Text));
+            Assert.StartsWith("# script/02-06.s (placeholder)", (string)Load("script/02-06.s", ResourceType.Text));
         }
 
         [Fact]
