@@ -312,7 +312,6 @@ namespace Mikostory2.Tests
             probe.Stop();
             SetSetting(RegistrySettingsProvider.WindowsKeys.UpdateAddress, "http://127.0.0.1:" + port + "/version.txt");
 
-            // UpdateAvailable はプロセスに一つで、届かなければ前の値のまま。同じ版の答えを先にして、前の値を消す。
             using (Serve(port, GameDefinitions.ProductVersion))
             {
                 Assert.False(TitleShowsUpdateNotice());

@@ -16,7 +16,7 @@ namespace Mikostory2.Net
         public static string Address { get; set; }
 
         /// <summary>
-        /// 新しい版があれば true。取得に失敗したときは変わらない。
+        /// 新しい版があれば true。確認を始めると false に戻り、取得に失敗したときは false のまま。
         /// </summary>
         public static bool UpdateAvailable { get; private set; }
 
@@ -25,6 +25,7 @@ namespace Mikostory2.Net
         /// </summary>
         public static Task StartCheck()
         {
+            UpdateAvailable = false;
             return Task.Run(() =>
             {
                 try
