@@ -1943,8 +1943,8 @@ namespace Mikostory2.GameObjects.Characters
 				float diffX = this.CurrentWaypoints[this.CurrentWaypointIndex].X - this.PositionX;
 				float diffZ = this.CurrentWaypoints[this.CurrentWaypointIndex].Y - this.PositionZ;
 				float remainingDistance = (float)Math.Sqrt(diffX * diffX + diffZ * diffZ);
-				float normalDiffX = diffX / remainingDistance;
-				float normalDiffZ = diffZ / remainingDistance;
+				float normalDiffX = remainingDistance > 0 ? diffX / remainingDistance : (float)Math.Cos(this.Rotation);
+				float normalDiffZ = remainingDistance > 0 ? diffZ / remainingDistance : (float)Math.Sin(this.Rotation);
 
 				float newNormalDiffX = normalDiffX;
 				float newNormalDiffZ = normalDiffZ;
@@ -2319,6 +2319,7 @@ namespace Mikostory2.GameObjects.Characters
 					if (surrogateTask == null)
 					{
 						this.UnloadResource(voice);
+						this.LoadedVoices.Remove(voice);
 						if (nextVoice != null)
 						{
 							this.PreloadVoices(nextVoice);
