@@ -587,6 +587,7 @@ namespace Mikostory2.Tasks.Game
                     Graphics.RemoveRenderer(menuDimRenderer);
                     Graphics.RemoveRenderer(confirmRenderer);
                     displayMenu = false;
+                    inputTask.Enabled = true;
                 }
                 return;
             }
