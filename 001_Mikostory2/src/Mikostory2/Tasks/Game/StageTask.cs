@@ -55,6 +55,7 @@ namespace Mikostory2.Tasks.Game
 			// the scene are deleted.
 			foreach (var c in currentCharacters.Except(characters))
 				c.DeleteObjects();
+			currentCharacters = currentCharacters.Intersect(characters).ToList();
 
 			// Unloading runs before loading, and only resources missing from the new list are
 			// unloaded, so anything shared between the old and new stage stays loaded.
@@ -101,8 +102,8 @@ namespace Mikostory2.Tasks.Game
 				foreach (var c in characters.Except(currentCharacters))
 					c.CreateObjects();
 
-				// The new character list is recorded only after a valid stage, so a None stage
-				// leaves the old list in place.
+				// The full new character list is recorded only after a valid stage, so a None stage
+				// keeps only the characters that still have objects.
 				currentCharacters = characters.ToList();
 
 				// Reset them
