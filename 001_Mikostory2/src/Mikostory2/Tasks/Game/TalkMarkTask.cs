@@ -214,7 +214,7 @@ namespace Mikostory2.Tasks.Game
         {
             AdditionalPoints.Clear();
             if (talkRenderers != null)
-                for (int i = 11; i < talkRenderers.Length; i++)
+                for (int i = Characters.Count; i < talkRenderers.Length; i++)
                     talkRenderers[i].Enabled = false;
         }
     }
