@@ -263,10 +263,12 @@ namespace Mikostory2.Tasks
                         return true;
                     }
 
-                    // The None stage only unloads resources; it returns without decrementing the
-                    // counter, so the pending count stays raised after End.
+                    // The None stage only unloads resources; it becomes current without creating
+                    // objects and lowers the pending count.
                     if (stageType == StageType.None)
                     {
+                        currentStage = newStage;
+                        --waitingObjectCount;
                         return false;
                     }
 
