@@ -869,8 +869,7 @@ namespace Mikostory2.Tasks.System
         /// </summary>
         protected void DestroyRenderers()
         {
-            // Every renderer is null-checked because the menu path never creates the dark curtain
-            // or the achievements renderer.
+            // Every renderer is null-checked because a renderer may not have been created yet.
             if (curtainRenderer != null)
             {
                 Graphics.RemoveRenderer(curtainRenderer);
@@ -1223,24 +1222,32 @@ namespace Mikostory2.Tasks.System
             snowRenderer.Priority = 302;
             Graphics.AddRenderer(snowRenderer);
 
+            darkCurtainRenderer = Graphics.CreateCurtainRenderer();
+            darkCurtainRenderer.Priority = 303;
+            darkCurtainRenderer.SetColor255(0, 0, 0, 0);
+            Graphics.AddRenderer(darkCurtainRenderer);
+
             guiTopRenderer = Graphics.CreateGUIRenderer(Resources["gui/title_gui_top.gui"]);
-            guiTopRenderer.Priority = 303;
+            guiTopRenderer.Priority = 304;
             Graphics.AddRenderer(guiTopRenderer);
 
             // The menu uses its own centre layout with Continue, Save, Load and Extras in place of
             // the title items.
             guiCenterRenderer = Graphics.CreateGUIRenderer(Resources["gui/menu_gui_center.gui"]);
-            guiCenterRenderer.Priority = 304;
+            guiCenterRenderer.Priority = 305;
             Graphics.AddRenderer(guiCenterRenderer);
 
             guiSaveRenderer = Graphics.CreateGUIRenderer(Resources["gui/menu_save.gui"]);
-            guiSaveRenderer.Priority = 305;
+            guiSaveRenderer.Priority = 306;
 
             guiExtrasRenderer = Graphics.CreateGUIRenderer(Resources["gui/menu_extras.gui"]);
-            guiExtrasRenderer.Priority = 305;
+            guiExtrasRenderer.Priority = 307;
+
+            guiAchievementsRenderer = Graphics.CreateGUIRenderer(Resources["gui/menu_achievements.gui"]);
+            guiAchievementsRenderer.Priority = 308;
 
             guiBottomRenderer = Graphics.CreateGUIRenderer(Resources["gui/title_gui_bottom.gui"]);
-            guiBottomRenderer.Priority = 306;
+            guiBottomRenderer.Priority = 309;
             Graphics.AddRenderer(guiBottomRenderer);
 
             textRenderer = Graphics.CreateTextRenderer(Resources["font/gothic_m.fnm"],
@@ -1248,18 +1255,19 @@ namespace Mikostory2.Tasks.System
                                                        Resources["font/gothic_m_1.tex"],
                                                        Resources["font/gothic_m_2.tex"],
                                                        Resources["font/gothic_m_3.tex"]);
-            textRenderer.Priority = 307;
+            textRenderer.Priority = 310;
 
             textUpdatesRenderer = Graphics.CreateTextRenderer(Resources["font/gothic_m.fnm"],
                                                        Resources["font/gothic_m_0.tex"],
                                                        Resources["font/gothic_m_1.tex"],
                                                        Resources["font/gothic_m_2.tex"],
                                                        Resources["font/gothic_m_3.tex"]);
-            textUpdatesRenderer.Priority = 308;
+            textUpdatesRenderer.Priority = 311;
             Graphics.AddRenderer(textUpdatesRenderer);
 
             InitializeSaveControls();
             InitializeExtrasControls();
+            InitializeAchievementsControls();
 
             guiSubtitlesJABackground = guiBottomRenderer.Hierarchy["root/subtitles/ja/background"] as Mirai.Common.GUI.GUIItemSprite;
             guiSubtitlesXXBackground = guiBottomRenderer.Hierarchy["root/subtitles/xx/background"] as Mirai.Common.GUI.GUIItemSprite;
