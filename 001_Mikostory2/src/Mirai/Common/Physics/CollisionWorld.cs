@@ -18,6 +18,10 @@ namespace Mirai.Common.Physics
 			ColliderList = new List<CollisionShape>();
 			PrimaryColliderCount = primaryColliderCount;
 			PrimaryColliderEntries = new PrimaryColliderEntry[PrimaryColliderCount];
+			for (int i = 0; i < PrimaryColliderCount; i++)
+			{
+				PrimaryColliderEntries[i] = new PrimaryColliderEntry();
+			}
 		}
 
 		public IEnumerable<CollisionShape> Colliders { get { return ColliderList; } }
