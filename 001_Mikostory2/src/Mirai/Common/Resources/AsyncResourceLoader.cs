@@ -33,6 +33,7 @@ namespace Mirai.Common.Resources
 			for (int i = 0; i < workerThreadCount; i++)
 			{
 				workerThreads[i] = new Thread(WorkerThread);
+				workerThreads[i].IsBackground = true;
 				workerThreads[i].Start();
 			}
 		}
