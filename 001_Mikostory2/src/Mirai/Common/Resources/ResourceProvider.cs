@@ -214,6 +214,7 @@ namespace Mirai.Common.Resources
                 case ResourceType.Atlas:
                 case ResourceType.FontMapping:
                 case ResourceType.Subtitles:
+                case ResourceType.Binary:
                     return intermediateData;
             }
 
@@ -248,6 +249,7 @@ namespace Mirai.Common.Resources
                 case ResourceType.Atlas:
                 case ResourceType.FontMapping:
                 case ResourceType.Subtitles:
+                case ResourceType.Binary:
                     entry.Data = null;
                     return;
 
