@@ -77,6 +77,7 @@ namespace Mirai.Win32.Audio
                 this.BGMEntry.sourceVoice.Stop();
                 this.BGMEntry.sourceVoice.DestroyVoice();
                 this.BGMEntry.sourceVoice.Dispose();
+                this.BGMEntry.audioBuffer.Stream.Dispose();
                 this.BGMEntry = null;
             }
             if (bgm != null)
@@ -150,6 +151,7 @@ namespace Mirai.Win32.Audio
             this.SFXEntries[sfxEntry].sourceVoice.Stop();
             this.SFXEntries[sfxEntry].sourceVoice.DestroyVoice();
             this.SFXEntries[sfxEntry].sourceVoice.Dispose();
+            this.SFXEntries[sfxEntry].audioBuffer.Stream.Dispose();
             this.SFXEntries.Remove(sfxEntry);
         }
 
@@ -233,6 +235,7 @@ namespace Mirai.Win32.Audio
                     AudioEntry entry = this.SFXEntries[key];
                     entry.sourceVoice.DestroyVoice();
                     entry.sourceVoice.Dispose();
+                    entry.audioBuffer.Stream.Dispose();
                     this.SFXEntries.Remove(key);
                 }
             }
