@@ -32,7 +32,7 @@ namespace Mirai.Win32.Graphics
         /// <summary>
         /// The pixel shader multiplies the colour by the texture alpha and the tint alpha, giving
         /// premultiplied output that matches the One / InverseSourceAlpha blend below. Alpha comes
-        /// out as texture alpha squared times tint alpha.
+        /// out as texture alpha times tint alpha.
         /// </summary>
         private const string ShaderCode = @"
 struct VS_IN
@@ -75,7 +75,7 @@ float4 PS(PS_IN input) : SV_Target
 	    color.r * color.a * input.color.r * input.color.a,
 	    color.g * color.a * input.color.g * input.color.a,
 	    color.b * color.a * input.color.b * input.color.a,
-	    color.a * color.a * input.color.a);
+	    color.a * input.color.a);
 }
 ";
         /// <summary>Initializes a new instance of the <see cref="Direct3D11GUIRenderer" /> class.</summary>
