@@ -433,9 +433,9 @@ float4 PS(PS_IN input) : SV_Target
         protected override float[][] ProjectPoints(float realWidth, float realHeight, float[][] points)
         {
             var projection = Matrix.PerspectiveFovRH(Renderer.GetCalibratedFOV(Camera.FOV, realWidth, realHeight), realWidth / realHeight, Camera.Near, Camera.Far);
-            // SharpDX matrices are row-major. The transpose gives the layout that
-            // Vector4.Transform here, and the HLSL cbuffers in the Render methods, expect.
-            projection.Transpose();
+            // SharpDX matrices are row-major and Vector4.Transform multiplies a row vector, so the
+            // projection is used as built here. Only the HLSL cbuffers in the Render methods need
+            // the transpose.
 
             return points.Select(point =>
             {
@@ -461,8 +461,7 @@ float4 PS(PS_IN input) : SV_Target
             context.VertexShader.Set(snowVertexShader);
             context.PixelShader.Set(snowPixelShader);
 
-            context.UpdateSubresource(ref view, worldConstantBuffer, 0);
-            context.UpdateSubresource(ref projection, worldConstantBuffer, 1);
+            context.UpdateSubresource(new[] { view, projection }, worldConstantBuffer);
 
             context.InputAssembler.InputLayout = inputLayout;
             context.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
@@ -524,8 +523,7 @@ float4 PS(PS_IN input) : SV_Target
             context.VertexShader.Set(lightVertexShader);
             context.PixelShader.Set(lightPixelShader);
 
-            context.UpdateSubresource(ref view, worldConstantBuffer, 0);
-            context.UpdateSubresource(ref projection, worldConstantBuffer, 1);
+            context.UpdateSubresource(new[] { view, projection }, worldConstantBuffer);
 
             context.InputAssembler.InputLayout = inputLayout;
             context.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
@@ -580,8 +578,7 @@ float4 PS(PS_IN input) : SV_Target
             context.VertexShader.Set(steamVertexShader);
             context.PixelShader.Set(steamPixelShader);
 
-            context.UpdateSubresource(ref view, worldConstantBuffer, 0);
-            context.UpdateSubresource(ref projection, worldConstantBuffer, 1);
+            context.UpdateSubresource(new[] { view, projection }, worldConstantBuffer);
 
             context.InputAssembler.InputLayout = inputLayout;
             context.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
