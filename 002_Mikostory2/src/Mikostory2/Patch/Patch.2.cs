@@ -348,10 +348,22 @@ namespace Mikostory2.Patch
                 fileStream.Seek(item.Offset, SeekOrigin.Begin);
                 try
                 {
-                    using (var cryptoStream = new CryptoStream(fileStream, Algorithm.CreateDecryptor(item.Key, item.IV), CryptoStreamMode.Read))
+                    var encryptedFileBytes = new byte[item.Size];
+                    int totalRead = 0;
+                    while (totalRead < encryptedFileBytes.Length)
                     {
-                        plaintextBytes = new byte[item.Size];
-                        cryptoStream.Read(plaintextBytes, 0, (int)item.Size);
+                        var bytesRead = fileStream.Read(encryptedFileBytes, totalRead, encryptedFileBytes.Length - totalRead);
+                        if (bytesRead <= 0)
+                        {
+                            break;
+                        }
+                        totalRead += bytesRead;
+                    }
+                    using (var cryptoStream = new CryptoStream(new MemoryStream(encryptedFileBytes, 0, totalRead), Algorithm.CreateDecryptor(item.Key, item.IV), CryptoStreamMode.Read))
+                    using (var plaintextStream = new MemoryStream())
+                    {
+                        cryptoStream.CopyTo(plaintextStream);
+                        plaintextBytes = plaintextStream.ToArray();
                     }
                 }
                 catch (CryptographicException ex)
