@@ -38,9 +38,9 @@ namespace Mirai.Win32.Resources
         }
 
         /// <summary>
-        /// Turns raw file bytes into the object stored for the entry; textures stay as raw bytes,
-        /// audio is decoded, structured types are parsed from a memory stream, and text is read as
-        /// UTF-8.
+        /// Turns raw file bytes into the object stored for the entry; textures and binary data stay
+        /// as raw bytes, audio is decoded, structured types are parsed from a memory stream, and
+        /// text is read as UTF-8.
         /// </summary>
         private object PreprocessBuffer(byte[] buffer, ResourceType type)
         {
@@ -48,6 +48,7 @@ namespace Mirai.Win32.Resources
             {
                 // Binary Data
                 case ResourceType.Texture:
+                case ResourceType.Binary:
                     return buffer;
                 case ResourceType.SFX:
                 case ResourceType.BGM:

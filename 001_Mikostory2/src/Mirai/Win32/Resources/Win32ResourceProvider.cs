@@ -121,6 +121,7 @@ namespace Mirai.Win32.Resources
             switch (type)
             {
                 case ResourceType.Texture:
+                case ResourceType.Binary:
                     return buffer;
 
                 case ResourceType.SFX:
