@@ -232,10 +232,7 @@ float4 PS(PS_IN input) : SV_Target
 					context.PixelShader.SetShaderResource(0, texture);
 
 					context.UpdateSubresource(ref worldViewProjection, worldConstantBuffer);
-					context.UpdateSubresource(ref entry.SourceU, spriteBuffer, 0);
-					context.UpdateSubresource(ref entry.SourceV, spriteBuffer, 1);
-					context.UpdateSubresource(ref entry.SourceWidth, spriteBuffer, 2);
-					context.UpdateSubresource(ref entry.SourceHeight, spriteBuffer, 3);
+					context.UpdateSubresource(new[] { entry.SourceU, entry.SourceV, entry.SourceWidth, entry.SourceHeight }, spriteBuffer);
 					context.UpdateSubresource(ref color, colorBuffer);
 					context.UpdateSubresource(Vertices, vertexBuffer);
 
