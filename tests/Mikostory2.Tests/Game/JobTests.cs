@@ -16,6 +16,7 @@ using Mikostory2.Tasks;
 using Mikostory2.Tasks.Game;
 using Mikostory2.Tasks.System;
 using Mikostory2.Win32;
+using Mirai.Common.Graphics;
 using Mirai.Win32.Settings;
 using Xunit;
 
@@ -159,7 +160,15 @@ namespace Mikostory2.Tests
                 Press(run, Keys.Down, Keys.Return);
                 Assert.True(run.RunUntil(() => run.Output.ToString().Contains("01-01-001-K"), 10));
                 Assert.Equal(1010, AutoSavedPart());
+
+                // 確認を開いたままパートが替わると、暗転で確認は閉じ、次のパートでも歩ける。
+                run.Press(Keys.Escape);
                 Assert.True(run.RunUntil(() => AutoSavedPart() == 1020, 20));
+                GameTask game = run.Find<GameTask>();
+                Assert.True(run.RunUntil(() => game.Fader.Opacity == 0 && !game.Kaede.MovementLocked, 20));
+                float x = game.Kaede.PositionX;
+                run.Press(Keys.Left, 1f);
+                Assert.True(game.Kaede.PositionX < x - 0.3f);
             }
         }
 
@@ -221,6 +230,11 @@ namespace Mikostory2.Tests
                 // Continue の下の Save、スロット 1 を選んで Save を 2 度。
                 Press(run, Keys.Down, Keys.Down, Keys.Return);
                 run.Run(1);
+                // 後ろはタイトルのときと同じく暗いカーテンで暗くなる。
+                const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+                var curtain = (CurtainRenderer)typeof(TitleTask).GetField("darkCurtainRenderer", Private).GetValue(run.Find<TitleTask>());
+                Assert.Contains(curtain, (List<Renderer>)typeof(GraphicsProvider).GetProperty("Renderers", Private).GetValue(run.Game.GraphicsProvider));
+                Assert.Equal(0.6f, curtain.A);
                 Press(run, Keys.Right, Keys.Return, Keys.Return);
                 Assert.True(File.Exists(Path.Combine(SaveDataLibrary.StoragePath, "slot01.dat")));
                 Assert.Equal(1010, SaveDataLibrary.SavedLibrary[1].CurrentPartID);

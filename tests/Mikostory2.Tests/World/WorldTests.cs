@@ -27,6 +27,13 @@ namespace Mikostory2.Tests
             Assert.Equal(-4.4f + Character.CharacterRadius, Kaede.PositionZ, 2);
             Assert.Equal(0f, Kaede.PositionX, 2);
             Assert.Equal(0f, Kaede.VelocityZ);
+
+            // スティックが遊び (0.2) の内なら、その場で止まり、向きは変わらない。
+            float rotation = Kaede.Rotation;
+            Kaede.MoveManual(0, 0.1f);
+            world.Frames(2);
+            Assert.Equal(rotation, Kaede.Rotation, 3);
+            Assert.Equal(0f, Kaede.VelocityX);
         }
 
         [Fact]
