@@ -34,7 +34,7 @@ namespace Mirai.Win32.Graphics
 		public override void UnloadTexture(object texture) { }
 		public override RenderingModel LoadSkeletonModel(object intermediateData) { return new RenderingModel(intermediateData as Model, model => null); }
 		public override RenderingModel LoadStaticModel(object intermediateData) { return new RenderingModel(intermediateData as Model, model => null); }
-		public override void UnloadRenderingModel(object skeletonModel) { }
+		public override void UnloadRenderingModel(object model) { }
 
 		public override SkeletonRenderer CreateSkeletonRenderer(object skeleton) { return new NullSkeletonRenderer(this, skeleton as Skeleton); }
 		public override StaticRenderer CreateStaticRenderer() { return new NullStaticRenderer(this); }

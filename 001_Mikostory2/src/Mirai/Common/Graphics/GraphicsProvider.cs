@@ -140,7 +140,7 @@ namespace Mirai.Common.Graphics
 		/// <summary>
 		/// 指定された3Dモデルを破棄する。
 		/// </summary>
-		public abstract void UnloadRenderingModel(object skeletonModel);
+		public abstract void UnloadRenderingModel(object model);
 
 		/// <summary>
 		/// オブジェクト描画用のスケルトンを生成して返す。

@@ -44,11 +44,11 @@ namespace Mirai.Common.Settings
         /// </summary>
         public string GetString(string key)
         {
-            var str = this.DefaultSettings[key] as string;
+            var defaultValue = this.DefaultSettings[key] as string;
 
             if (!this.Settings.ContainsKey(key))
             {
-                this.Settings[key] = str;
+                this.Settings[key] = defaultValue;
             }
 
             return this.Settings[key] as string;
@@ -59,11 +59,11 @@ namespace Mirai.Common.Settings
         /// </summary>
         public int GetInt(string key)
         {
-            var str = (int)this.DefaultSettings[key];
+            var defaultValue = (int)this.DefaultSettings[key];
 
             if (!this.Settings.ContainsKey(key))
             {
-                this.Settings[key] = str;
+                this.Settings[key] = defaultValue;
             }
 
             return (int)this.Settings[key];

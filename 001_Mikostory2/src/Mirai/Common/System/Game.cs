@@ -79,10 +79,10 @@ namespace Mirai.Common.System
 			long elapsed = now - nextUpdate;
 
 			int updateCount = 0;
-			long elapsedTicks = elapsed / ticksPerFrame;
+			long framesBehind = elapsed / ticksPerFrame;
 			// More than two frames behind (e.g. 3 * ticksPerFrame elapsed) turns off high quality;
 			// catching up to two or fewer turns it back on.
-			if (elapsedTicks > 2)
+			if (framesBehind > 2)
 			{
 				GraphicsProvider.HighQuality = false;
 			}
