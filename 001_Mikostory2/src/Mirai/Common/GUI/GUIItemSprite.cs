@@ -103,9 +103,7 @@ namespace Mirai.Common.GUI
             // gives 0.25.
             currentA = A[frame] * LocalA;
 
-            var localMatrix = Transform[frame];
-
-            return localMatrix;
+            return Transform[frame];
         }
 
         protected override void Render(Matrix3x2 transform, global::System.Action<GUIRectRenderInformation> renderCallback)

@@ -127,8 +127,6 @@ namespace Mirai.Common.Resources
                 return;
             }
 
-            var name = request.Name;
-
             if (this.CurrentResources.ContainsKey(request.Name))
             {
                 request.Ready = true;
@@ -273,8 +271,7 @@ namespace Mirai.Common.Resources
         public TextureAtlas.AtlasIndexEntry FindAtlasEntry(string textureName)
         {
             var atlas = this.AtlasDictionary[textureName];
-            var entry = atlas.Entries[textureName];
-            return entry;
+            return atlas.Entries[textureName];
         }
     }
 }

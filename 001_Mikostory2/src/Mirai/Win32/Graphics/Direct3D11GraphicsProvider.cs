@@ -336,9 +336,8 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.SkeletonRenderer CreateSkeletonRenderer(object skeleton)
 		{
-			var runner = new Direct3D11SkeletonRenderer(this, device,
+			return new Direct3D11SkeletonRenderer(this, device,
 				skeleton as Common.Data.Skeleton);
-			return runner;
 		}
 
 		/// <summary>
@@ -347,8 +346,7 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.StaticRenderer CreateStaticRenderer()
 		{
-			var runner = new Direct3D11StaticRenderer(this, device);
-			return runner;
+			return new Direct3D11StaticRenderer(this, device);
 		}
 
 		/// <summary>
@@ -357,8 +355,7 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.CurtainRenderer CreateCurtainRenderer()
 		{
-			var runner = new Direct3D11CurtainRenderer(this, device);
-			return runner;
+			return new Direct3D11CurtainRenderer(this, device);
 		}
 
 		/// <summary>
@@ -367,8 +364,7 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.EffectRenderer CreateEffectRenderer()
 		{
-			var runner = new Direct3D11EffectRenderer(this, device);
-			return runner;
+			return new Direct3D11EffectRenderer(this, device);
 		}
 
 		/// <summary>
@@ -377,8 +373,7 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.GUIRenderer CreateGUIRenderer(object guiFile)
 		{
-			var runner = new Direct3D11GUIRenderer(this, device, guiFile as Common.Data.GUIFile);
-			return runner;
+			return new Direct3D11GUIRenderer(this, device, guiFile as Common.Data.GUIFile);
 		}
 
 		/// <summary>
@@ -387,8 +382,7 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.GUIRenderer CreateTextRenderer(object fontMapping, params object[] fontTextures)
 		{
-			var runner = new Direct3D11GUIRenderer(this, device, fontMapping as Common.Data.FontMapping, fontTextures);
-			return runner;
+			return new Direct3D11GUIRenderer(this, device, fontMapping as Common.Data.FontMapping, fontTextures);
 		}
 
 		/// <summary>
@@ -397,8 +391,7 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.ParticleRenderer CreateParticleRenderer(ParticleType type, object texture)
 		{
-			var runner = new Direct3D11ParticleRenderer(this, device, type, texture);
-			return runner;
+			return new Direct3D11ParticleRenderer(this, device, type, texture);
 		}
 
 		/// <summary>
@@ -407,8 +400,7 @@ namespace Mirai.Win32.Graphics
 		/// <returns></returns>
 		public override Common.Graphics.SkyboxRenderer CreateSkyboxRenderer()
 		{
-			var runner = new Direct3D11SkyboxRenderer(this, device);
-			return runner;
+			return new Direct3D11SkyboxRenderer(this, device);
 		}
 		#endregion
 	}
