@@ -252,7 +252,7 @@ namespace Mirai.Common.System {
             int frames;
 
             // Determine the frame count
-            frames = (int)(time * 60);
+            frames = (int)(time * Game.LogicFramerate);
 
             // Start a anonymous task
             this.AddTask(() => {

@@ -197,8 +197,8 @@ namespace Mirai.Win32.Audio
             entry.audioBuffer.Flags = BufferFlags.EndOfStream;
             entry.audioBuffer.Stream = DataStream.Create(pcmData.PCMData, true, false);
             entry.audioBuffer.LoopBegin = 0 ;
-            // 255 is XAudio2's infinite loop count; with loop length 0 the whole buffer repeats.
-            entry.audioBuffer.LoopCount = (loop?255:0);
+            // With loop length 0 the whole buffer repeats.
+            entry.audioBuffer.LoopCount = (loop?AudioBuffer.LoopInfinite:0);
             entry.audioBuffer.LoopLength = 0;
             entry.audioBuffer.PlayBegin = 0;
             entry.audioBuffer.PlayLength = 0;

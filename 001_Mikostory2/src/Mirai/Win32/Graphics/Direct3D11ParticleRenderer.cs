@@ -8,7 +8,7 @@ using SharpDX.DXGI;
 using SharpDX.D3DCompiler;
 using System.Globalization;
 using Mirai.Common.Graphics;
-using Device2 = SharpDX.Direct3D11.Device;
+using Device = SharpDX.Direct3D11.Device;
 using Buffer = SharpDX.Direct3D11.Buffer;
 
 namespace Mirai.Win32.Graphics
@@ -19,7 +19,7 @@ namespace Mirai.Win32.Graphics
     /// </summary>
     public class Direct3D11ParticleRenderer : ParticleRenderer
     {
-        private Device2 device;
+        private Device device;
 
         private static VertexShader snowVertexShader = null;
         private static PixelShader snowPixelShader = null;
@@ -43,7 +43,7 @@ namespace Mirai.Win32.Graphics
         private static Buffer fogBuffer = null;
         private static Buffer vertexBuffer = null;
 
-        public Direct3D11ParticleRenderer(GraphicsProvider graphicsProvider, Device2 device, ParticleType type, object texture)
+        public Direct3D11ParticleRenderer(GraphicsProvider graphicsProvider, Device device, ParticleType type, object texture)
             : base(graphicsProvider, type, texture)
         {
             this.device = device;
@@ -316,7 +316,7 @@ float4 PS(PS_IN input) : SV_Target
         /// before any Render method, or those methods bind null shaders, buffers and states. A
         /// later call replaces the static objects without releasing them.
         /// </summary>
-        public static void PreInitialize(Device2 device)
+        public static void PreInitialize(Device device)
         {
             InitializeVertices();
 
@@ -324,7 +324,7 @@ float4 PS(PS_IN input) : SV_Target
             // Eight floats make 32 bytes. Constant buffer sizes must be a multiple of 16 bytes,
             // and this size matches the eight-float Parameter block that all three shaders
             // declare.
-            parameterBuffer = new Buffer(device, Utilities.SizeOf<float>() * 8, ResourceUsage.Default, BindFlags.ConstantBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0);
+            parameterBuffer = new Buffer(device, Utilities.SizeOf<float>() * ParameterCount, ResourceUsage.Default, BindFlags.ConstantBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0);
             // Sized as a Matrix (64 bytes) although the shaders read only one float4. This leaves
             // room for whatever AmbientColor and FogData hold, as long as they stay within 64
             // bytes.
@@ -348,7 +348,7 @@ float4 PS(PS_IN input) : SV_Target
                 buffer = SnowShaderCode.Replace("$SNOW_SIZE$", SnowSize.ToString("0.0000", CultureInfo.InvariantCulture));
                 // The sway period is fixed at 3.0 in the snow shader. Each particle's rnd.w scales
                 // it, so flakes sway at different speeds.
-                buffer = buffer.Replace("$SNOW_MOVE_PERIOD$", (3.0f).ToString("0.0000", CultureInfo.InvariantCulture));
+                buffer = buffer.Replace("$SNOW_MOVE_PERIOD$", SnowMovePeriod.ToString("0.0000", CultureInfo.InvariantCulture));
                 snowShaderCode = buffer.Replace("$SNOW_MOVE_AMPLITUDE$", SnowMoveAmplitude.ToString("0.0000", CultureInfo.InvariantCulture));
                 snow_vertexShaderByteCode = SharpDX.D3DCompiler.ShaderBytecode.Compile(snowShaderCode, "VS", "vs_4_0");
                 snowVertexShader = new VertexShader(device, snow_vertexShaderByteCode);
@@ -467,7 +467,7 @@ float4 PS(PS_IN input) : SV_Target
             context.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
             // A stride of 24 matches the input layout (8 bytes of position plus 16 of random
             // values). Each particle is six vertices, two triangles forming one quad.
-            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, 24, 0));
+            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, VertexStride, 0));
 
             context.VertexShader.SetConstantBuffer(0, worldConstantBuffer);
             context.VertexShader.SetConstantBuffer(1, parameterBuffer);
@@ -506,7 +506,7 @@ float4 PS(PS_IN input) : SV_Target
                 context.UpdateSubresource(Parameters, parameterBuffer);
                 // Every box redraws the whole particle set, so all boxes share one random pattern
                 // and differ only in bounds and the time scale.
-                context.Draw(ParticleCount * 6, 0);
+                context.Draw(ParticleCount * VertexCount, 0);
             }
         }
 
@@ -527,7 +527,7 @@ float4 PS(PS_IN input) : SV_Target
 
             context.InputAssembler.InputLayout = inputLayout;
             context.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
-            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, 24, 0));
+            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, VertexStride, 0));
 
             context.VertexShader.SetConstantBuffer(0, worldConstantBuffer);
             context.VertexShader.SetConstantBuffer(1, parameterBuffer);
@@ -561,7 +561,7 @@ float4 PS(PS_IN input) : SV_Target
                 context.UpdateSubresource(Parameters, parameterBuffer);
                 // Draws a single quad. ID % ParticleCount picks which particle's random values
                 // drive the flicker, so a given ID always flickers the same way.
-                context.Draw(1 * 6, (parameters.ID % ParticleCount) * 6);
+                context.Draw(VertexCount, (parameters.ID % ParticleCount) * VertexCount);
             }
         }
 
@@ -582,7 +582,7 @@ float4 PS(PS_IN input) : SV_Target
 
             context.InputAssembler.InputLayout = inputLayout;
             context.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
-            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, 24, 0));
+            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, VertexStride, 0));
 
             context.VertexShader.SetConstantBuffer(0, worldConstantBuffer);
             context.VertexShader.SetConstantBuffer(1, parameterBuffer);
@@ -615,7 +615,7 @@ float4 PS(PS_IN input) : SV_Target
                 context.UpdateSubresource(Parameters, parameterBuffer);
                 // All emitters draw the full particle set with the same random values, placed by
                 // their own position and radius.
-                context.Draw(ParticleCount * 6, 0);
+                context.Draw(ParticleCount * VertexCount, 0);
             }
         }
     }

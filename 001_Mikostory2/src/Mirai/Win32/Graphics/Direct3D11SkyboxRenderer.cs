@@ -122,7 +122,7 @@ float4 PS(PS_IN input) : SV_Target
             // Initialize input buffers
             worldConstantBuffer = new Buffer(device, Utilities.SizeOf<Matrix>(), ResourceUsage.Default, BindFlags.ConstantBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0);
             // Vertices must hold 36 vertices of 12 floats each, matching the stride bound in
-            // Render and the Draw(36, 0) count.
+            // Render and the Draw(VertexCount, 0) count.
             vertexBuffer = Buffer.Create(device, BindFlags.VertexBuffer, Vertices);
 
             // Load shader code
@@ -199,19 +199,19 @@ float4 PS(PS_IN input) : SV_Target
             // with the camera and only the view direction matters. If look-at equals position, the
             // direction is zero and the matrix is undefined.
             Matrix lookAt = Matrix.LookAtRH(Vector3.Zero, cameraDirection, Vector3.UnitY);
-            Matrix view = lookAt * perspective;
+            Matrix viewProjection = lookAt * perspective;
             // The shader's mul(pos, matrix) and the constant buffer layout expect the transposed
             // form of the SharpDX matrix.
-            view.Transpose();
+            viewProjection.Transpose();
 
             // Modifies resources from GPU
-            context.UpdateSubresource(ref view, worldConstantBuffer);
+            context.UpdateSubresource(ref viewProjection, worldConstantBuffer);
 
             // Setup pipeline
             context.InputAssembler.InputLayout = inputLayout;
             context.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
             // Stride is 12 floats (48 bytes), the full vertex size from the input layout.
-            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, sizeof(float) * 12, 0));
+            context.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(vertexBuffer, VertexStride, 0));
             context.VertexShader.Set(vertexShader);
             context.VertexShader.SetConstantBuffer(0, worldConstantBuffer);
             context.PixelShader.Set(pixelShader);
@@ -229,7 +229,7 @@ float4 PS(PS_IN input) : SV_Target
             context.Rasterizer.State = rasterizerState;
 
             // Send draw call
-            context.Draw(36, 0);
+            context.Draw(VertexCount, 0);
         }
     }
 }
