@@ -730,7 +730,7 @@ namespace Mikostory2.GameObjects.Parts
             // 6 for Saturday. For example, day 1 gives 19 % 7 = 5 (Friday), day 2 gives 6
             // (Saturday), day 3 gives 0 (Sunday) and day 13 gives 31 % 7 = 3 (Wednesday). GetDay
             // only returns positive values, so the remainder is never negative.
-            return ((int)(GetDay(partID) + 18) % 7);
+            return (GetDay(partID) + 18) % 7;
         }
 
         /// <summary>

@@ -769,11 +769,11 @@ namespace Mikostory2.GameObjects.Parts
                 // The collision flag is indexed by the character type of Kaede.
                 if (Yuka.InteractionCollider.Collision[(int)Kaede.Type])
                 {
-                    ((Character)Yuka).SetAction(IdleAction.IdleLoop, 0.6f, null);
+                    Yuka.SetAction(IdleAction.IdleLoop, 0.6f, null);
                 }
                 else
                 {
-                    ((Character)Yuka).SetAction(IdleAction.SuburiLoop, 0.6f, null);
+                    Yuka.SetAction(IdleAction.SuburiLoop, 0.6f, null);
                 }
 
                 return true;

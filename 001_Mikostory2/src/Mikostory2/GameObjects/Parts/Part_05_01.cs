@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 
-using SharpCore = Mirai.Common.System;
-
 using Mirai.Common.Graphics;
 using Mirai.Common.Input;
 using Mirai.Common.Mathematics;

@@ -273,7 +273,7 @@ namespace Mikostory2.GameObjects.Parts
             Kaede.MovementLocked = true;
             Kaede.WalkTo(Kaede.PositionX, Kaede.PositionZ + 2.5f, 0.8f);
             // A null second argument, unlike the blocked-exit lines that pass the same file twice.
-            Kaede.PlayVoice("voice/09-13-001-K.voc", (string)null, delegate
+            Kaede.PlayVoice("voice/09-13-001-K.voc", null, delegate
             {
                 AddMarkPoint(2.83f, -15.0f, 1.5f);
                 ForestA.OnMoveToForestB = OnForestAMoveToForestB2;
