@@ -1282,7 +1282,7 @@ namespace Mikostory2.GameObjects.Parts
             int state = 0;
             int fadeFrames = 30;
             int waitFrames = 160;
-            AnonymousTask task = new AnonymousTask(() =>
+            return new AnonymousTask(() =>
                 {
                     ++currentFrame;
                     if (state == 0)
@@ -1320,8 +1320,6 @@ namespace Mikostory2.GameObjects.Parts
                     }
                     return true;
                 }, Task);
-
-            return task;
         }
 
         /// <summary>
@@ -1415,7 +1413,7 @@ namespace Mikostory2.GameObjects.Parts
             // All three columns share startY and move together. The centre column holds headings
             // and the side columns are right- and left-aligned around a gap of ±spacingX.
             Task.SetCredits(entryLine1, entryLine2, entryLine3);
-            AnonymousTask task = new AnonymousTask(() =>
+            return new AnonymousTask(() =>
                 {
                     ++currentFrame;
                     // The task ends on frame totalFrames itself, so the last visible fade-out
@@ -1457,8 +1455,6 @@ namespace Mikostory2.GameObjects.Parts
 
                     return true;
                 }, Task);
-
-            return task;
         }
 
         /// <summary>
@@ -1476,9 +1472,9 @@ namespace Mikostory2.GameObjects.Parts
         /// <param name="time">秒数</param>
         protected void AnimateCamera(float x, float z, float y, float x0, float z0, float y0, float x1, float z1, float y1, float time)
         {
-            // The duration is converted at a fixed 60 ticks per second and truncated. For example,
+            // The duration is converted at Game.LogicFramerate (60) ticks per second and truncated. For example,
             // time 2.5 gives 150 frames, and time under 1/60 gives 0 frames.
-            int frames = (int)(time * 60f);
+            int frames = (int)(time * Game.LogicFramerate);
             int currentFrame = 0;
             // The position and the start target are set immediately, so the first rendered frame
             // already looks at (x0, z0, y0) before the task ticks.

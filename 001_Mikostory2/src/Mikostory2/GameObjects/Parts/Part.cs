@@ -2,6 +2,7 @@ using System;
 using Mikostory2;
 using Mikostory2.Util;
 using Mikostory2.Tasks.Game;
+using Mirai.Common.System;
 using Mirai.Common.Util;
 using SharpDX.DirectInput;
 
@@ -99,7 +100,7 @@ namespace Mikostory2.GameObjects.Parts {
         private void SetupCameras() {
 
             // Setup cameras
-            AutomaticCamera = new DynamicCamera(0, 0, 1.06f);
+            AutomaticCamera = new DynamicCamera(CameraShakiness.None, CameraShakinessAmplitude.None, CameraShakinessResistance.Default);
             AutomaticCamera.AddTaskCallback = AddTask;
 
             // Enable cameras
@@ -163,7 +164,7 @@ namespace Mikostory2.GameObjects.Parts {
         protected void BGMFade(float time, float fromVolume, float toVolume, Action callback = null) {
 
             // Set the variables
-            var totalFrames = (int)(time * 60);
+            var totalFrames = (int)(time * Game.LogicFramerate);
             int currentFrame = 0;
 
             // Add a task to fade BGM volume
@@ -237,7 +238,7 @@ namespace Mikostory2.GameObjects.Parts {
             if (CurrentBGFX == null) return;
 
             // Set the variables
-            var totalFrames = (int)(time * 60);
+            var totalFrames = (int)(time * Game.LogicFramerate);
             int remainingFrames = totalFrames;
 
             // Add a task to fade in BGFX
@@ -278,7 +279,7 @@ namespace Mikostory2.GameObjects.Parts {
             if (CurrentBGFX == null) return;
 
             // Set the variables
-            var totalFrames = (int)(time * 60);
+            var totalFrames = (int)(time * Game.LogicFramerate);
             int remainingFrames = totalFrames;
 
             // Add a task to fade out BGFX
@@ -317,7 +318,7 @@ namespace Mikostory2.GameObjects.Parts {
                                     float time, Func<float, float> interpolationFunction, Action callback) {
 
             // Set embed values
-            var totalFrames = (int)(time * 60);
+            var totalFrames = (int)(time * Game.LogicFramerate);
             var elapsedFrames = 0;
 
             // Add a task

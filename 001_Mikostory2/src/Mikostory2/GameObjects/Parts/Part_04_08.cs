@@ -42,7 +42,7 @@ namespace Mikostory2.GameObjects.Parts
 			// The part switches to manual play: Kaede takes control, while Yuu and Sanae walk to
 			// the Syokuhin door and are then moved out of view.
 			Kaede.PlaceAt(-0.48f, -12.47f, UtilMath.DegToRad(-91.19f));
-			Sanae.PlaceAt(DefaultBGFXVolume, -14f, UtilMath.DegToRad(90f));
+			Sanae.PlaceAt(0.2f, -14f, UtilMath.DegToRad(90f));
 			Yuu.PlaceAt(-1.2f, -14f, UtilMath.DegToRad(90f));
 			Yuu.WalkToMultiple(new[] { 0.43f, 2.54f, 1.26f, 3.14f, 4.26f, 2.69f, 4.26f, 2.69f }, 0.82f);
 			Wait(1.5f, delegate

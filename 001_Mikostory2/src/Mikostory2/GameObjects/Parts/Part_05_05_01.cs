@@ -22,9 +22,9 @@ namespace Mikostory2.GameObjects.Parts
             this.GameMode = GameMode.Automatic;
 
 
-            // Flag3 picks the scene variant: zero plays the base script, any other value plays the
+            // Flag3 picks the scene variant: A plays the base script, any other value plays the
             // -b script.
-            if(SaveDataLibrary.CurrentData.Flag3 == 0)
+            if(SaveDataLibrary.CurrentData.Flag3 == SaveData.FlagValue.A)
             {
                 this.RunScript("script/05-05-01.s", true);
             }
