@@ -1181,12 +1181,12 @@ namespace Mikostory2.GameObjects.Characters
 
 			this.Renderer = Graphics.CreateSkeletonRenderer(Resources["character/character.ks"]);
 			this.Renderer.Camera = CameraObject;
-			this.Renderer.Priority = 5;
+			this.Renderer.Priority = LayerPriority.CharacterRendererPriority;
 			Graphics.AddRenderer(this.Renderer);
 
 			this.EffectRenderer = Graphics.CreateEffectRenderer();
 			this.EffectRenderer.Camera = CameraObject;
-			this.EffectRenderer.Priority = 3;
+			this.EffectRenderer.Priority = LayerPriority.CharacterEffectRendererPriority;
 
 			this.EffectRenderer.AddEntry(this.ShadowEffect = new EffectEntry(Resources["effect/shadow.tex"], ShadowSize, ShadowSize));
 			this.ShadowEffect.RotationX = UtilMath.DegToRad(90);

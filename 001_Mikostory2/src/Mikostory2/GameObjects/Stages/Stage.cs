@@ -78,30 +78,30 @@ namespace Mikostory2.GameObjects.Stages {
             this.BackgroundRenderer = this.Graphics.CreateCurtainRenderer();
             // Priorities set draw order: background 0, skybox 1, floor 2, stage 4, curtain effect
             // 20.
-            this.BackgroundRenderer.Priority = 0;
+            this.BackgroundRenderer.Priority = LayerPriority.BackgroundRendererPriority;
             this.Graphics.AddRenderer(this.BackgroundRenderer);
 
             // Stage renderers
             this.FloorRenderer = this.Graphics.CreateStaticRenderer();
             // Renderers share the live blended camera, not RenderingCamera.
             this.FloorRenderer.Camera = CameraObject;
-            this.FloorRenderer.Priority = 2;
+            this.FloorRenderer.Priority = LayerPriority.FloorRendererPriority;
             this.Graphics.AddRenderer(this.FloorRenderer);
 
             this.StageRenderer = this.Graphics.CreateStaticRenderer();
             this.StageRenderer.Camera = CameraObject;
-            this.StageRenderer.Priority = 4;
+            this.StageRenderer.Priority = LayerPriority.StageRendererPriority;
             this.Graphics.AddRenderer(this.StageRenderer);
 
             this.SkyboxRenderer = this.Graphics.CreateSkyboxRenderer();
             this.SkyboxRenderer.Camera = CameraObject;
             // The skybox renderer is created but not added to the graphics provider here, so it
             // does not draw until it is added elsewhere.
-            this.SkyboxRenderer.Priority = 1;
+            this.SkyboxRenderer.Priority = LayerPriority.SkyboxRendererPriority;
 
             // Curtain Effect renderer
             this.CurtainEffectRenderer = this.Graphics.CreateCurtainRenderer();
-            this.CurtainEffectRenderer.Priority = 20;
+            this.CurtainEffectRenderer.Priority = LayerPriority.CurtainEffectRenderer;
             // The curtain effect starts disabled and is enabled only when an effect is shown.
             this.CurtainEffectRenderer.Enabled = false;
             this.Graphics.AddRenderer(this.CurtainEffectRenderer);

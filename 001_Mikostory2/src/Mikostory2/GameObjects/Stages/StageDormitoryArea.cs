@@ -252,7 +252,7 @@ namespace Mikostory2.GameObjects.Stages
                 Graphics.RemoveRenderer(SnowRenderer);
             }
             SnowRenderer = Graphics.CreateParticleRenderer(ParticleType.Snow, Resources["effect/snow.tex"]);
-            SnowRenderer.Priority = 8;
+            SnowRenderer.Priority = LayerPriority.SnowParticleRendererPriority;
             // 5 × 4 cells of 8 × 8 from (-28, -8), covering the yard and the path.
             SnowRenderer.SnowParametersArray = StageUtil.CreateSnowParametersArray(
                 -28f, -8f, 8f, 8f, 5, 4);

@@ -4626,7 +4626,7 @@ namespace Mikostory2.GameObjects.Stages
 			}
 			SnowRenderer = Graphics.CreateParticleRenderer(ParticleType.Snow, Resources["effect/snow.tex"]);
 			// Priority 8 for snow, against 7 for the night lights and 3 for the floor effects.
-			SnowRenderer.Priority = 8;
+			SnowRenderer.Priority = LayerPriority.SnowParticleRendererPriority;
 			// Grid starting at (-24, -18) with 8 by 8 cells, 6 cells by 6. That gives 36 cells, so
 			// the listed indices must stay within 0 to 35. The grid covers x from -24 to 24 and z
 			// from -18 to 30.
@@ -4662,7 +4662,7 @@ namespace Mikostory2.GameObjects.Stages
 			if (Time == StageTime.Night)
 			{
 				LightRenderer = Graphics.CreateParticleRenderer(ParticleType.Light, Resources["effect/light.tex"]);
-				LightRenderer.Priority = 7;
+				LightRenderer.Priority = LayerPriority.LightParticleRendererPriority;
 				// The 48 values are 16 triples of X, Z and height. They sit on the lantern
 				// positions, with the two lanterns near (-13.2, -1.5) at height 0.81 and the rest
 				// at 1.05. The count must stay a multiple of three.

@@ -1054,7 +1054,7 @@ namespace Mikostory2.GameObjects.Stages
 			}
 
 			SnowRenderer = Graphics.CreateParticleRenderer(ParticleType.Snow, Resources["effect/snow.tex"]);
-			SnowRenderer.Priority = 8;
+			SnowRenderer.Priority = LayerPriority.SnowParticleRendererPriority;
 			// The bounds and grid arguments are passed through to StageUtil unchanged. The int
 			// array is read there too.
 			SnowRenderer.SnowParametersArray = StageUtil.CreateSnowParametersArray(
@@ -1073,7 +1073,7 @@ namespace Mikostory2.GameObjects.Stages
 			if(Time == StageTime.Night)
 			{
 				LightRenderer = Graphics.CreateParticleRenderer(ParticleType.Light, Resources["effect/light.tex"]);
-				LightRenderer.Priority = 7;
+				LightRenderer.Priority = LayerPriority.LightParticleRendererPriority;
 				// The lights are x, z, height triples, so there are 10 lights in 30 floats. The
 				// first eight are at height 0.81 and the last two at 1.05. This count should match
 				// the FloorEffect array of 10.

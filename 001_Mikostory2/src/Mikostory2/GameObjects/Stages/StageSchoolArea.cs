@@ -805,7 +805,7 @@ namespace Mikostory2.GameObjects.Stages
                 Graphics.RemoveRenderer(SnowRenderer);
             }
             SnowRenderer = Graphics.CreateParticleRenderer(ParticleType.Snow, Resources["effect/snow.tex"]);
-            SnowRenderer.Priority = 8;
+            SnowRenderer.Priority = LayerPriority.SnowParticleRendererPriority;
             SnowRenderer.SnowParametersArray = StageUtil.CreateSnowParametersArray(
                 -31f,   // xFrom
                 -31,    // zFrom
@@ -833,7 +833,7 @@ namespace Mikostory2.GameObjects.Stages
             if(Time == StageTime.Night)
             {
                 LightRenderer = Graphics.CreateParticleRenderer(ParticleType.Light, Resources["effect/light.tex"]);
-                LightRenderer.Priority = 7;
+                LightRenderer.Priority = LayerPriority.LightParticleRendererPriority;
                 LightRenderer.LightParametersArray = StageUtil.CreateLightParametersArray(
                     1f,             // red
                     0.96f,          // green

@@ -613,7 +613,7 @@ namespace Mikostory2.GameObjects.Stages
             }
             SnowRenderer = Graphics.CreateParticleRenderer(ParticleType.Snow, Resources["effect/snow.tex"]);
             // Priority 8 sets where the snow is drawn relative to the other renderers.
-            SnowRenderer.Priority = 8;
+            SnowRenderer.Priority = LayerPriority.SnowParticleRendererPriority;
             // Snow particles are spread over an area starting at (-12, -22) and measuring 8 by 8,
             // using parameters 3 and 8, with 400 particles. The snow follows CameraObject, not the
             // camera chosen in UpdateManual.

@@ -264,7 +264,7 @@ namespace Mikostory2.Tasks.Game
             
             // Add menu
             menuRenderer = Graphics.CreateGUIRenderer(Resources["gui/menu.gui"]);
-            menuRenderer.Priority = 200;
+            menuRenderer.Priority = LayerPriority.SystemGUIRendererPriority;
             menuBackgroundItem = menuRenderer.Hierarchy["root/button/background"] as Mirai.Common.GUI.GUIItemSprite;
             menuBackgroundItem.LocalA = 0;
             skipBackgroundItem = menuRenderer.Hierarchy["root/skip/background"] as Mirai.Common.GUI.GUIItemSprite;
@@ -274,11 +274,11 @@ namespace Mikostory2.Tasks.Game
             Graphics.AddRenderer(menuRenderer);
             // Add date
             dateRenderer = Graphics.CreateTextRenderer(Resources["font/gothic_m.fnm"], Resources["font/gothic_m_0.tex"], Resources["font/gothic_m_1.tex"], Resources["font/gothic_m_2.tex"], Resources["font/gothic_m_3.tex"]);
-            dateRenderer.Priority = 200;
+            dateRenderer.Priority = LayerPriority.SystemGUIRendererPriority;
             Graphics.AddRenderer(dateRenderer);
             // Add credits
             creditsRenderer = Graphics.CreateTextRenderer(Resources["font/gothic_m.fnm"], Resources["font/gothic_m_0.tex"], Resources["font/gothic_m_1.tex"], Resources["font/gothic_m_2.tex"], Resources["font/gothic_m_3.tex"]);
-            creditsRenderer.Priority = 1002;
+            creditsRenderer.Priority = LayerPriority.CreditsRendererPriority;
             Graphics.AddRenderer(creditsRenderer);
             // Add menu dim
             menuDimRenderer = Graphics.CreateCurtainRenderer();

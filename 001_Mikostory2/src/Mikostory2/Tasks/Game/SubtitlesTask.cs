@@ -71,7 +71,7 @@ namespace Mikostory2.Tasks.Game
 				subtitlesJapanese = Resources["subtitle/game_ja.st"] as Subtitles;
 				subtitlesRenderer = Graphics.CreateTextRenderer(Resources["font/gothic_m.fnm"], Resources["font/gothic_m_0.tex"], Resources["font/gothic_m_1.tex"], Resources["font/gothic_m_2.tex"], Resources["font/gothic_m_3.tex"]);
 				// Priority 1001 is the draw order relative to other renderers.
-				subtitlesRenderer.Priority = 1001;
+				subtitlesRenderer.Priority = LayerPriority.SubtitlesRendererPriority;
 				Graphics.AddRenderer(subtitlesRenderer);
 				UpdateFunction = Update;
 			});

@@ -56,7 +56,7 @@ namespace Mikostory2.Tasks.Game
                     talkRenderers[i] = Graphics.CreateGUIRenderer(Resources["gui/talk.gui"]);
                     // Priorities 101 upward keep the marks in a fixed order with each one
                     // distinct.
-                    talkRenderers[i].Priority = 101 + i;
+                    talkRenderers[i].Priority = LayerPriority.TalkRendererPriorityBase + i;
                     Graphics.AddRenderer(talkRenderers[i]);
                     talkRenderers[i].Enabled = false;
                 }
