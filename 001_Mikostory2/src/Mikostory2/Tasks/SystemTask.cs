@@ -8,7 +8,6 @@ using Mirai.Common.Audio;
 using Mirai.Common.Input;
 using Mirai.Common.Resources;
 using Mirai.Common.System;
-using Mrs = Mirai.Common.Resources;
 using Mirai.Common.Util;
 using Mikostory2.Tasks.System;
 using Mikostory2.Tasks.Test;
@@ -173,13 +172,13 @@ namespace Mikostory2.Tasks
 				endTask.EndType = gameTask.EndType;
 				endTask.Fader = faderTask;
 				AddTask(endTask);
-				UpdateFunction = WaitForDemoEnd;
+				UpdateFunction = WaitForEnding;
 			}
 		}
 
 		//! The task loop for ending games by a bad ending.
 		//! Waits until the bad ending task has ended and then boots the game menu again.
-		private void WaitForDemoEnd()
+		private void WaitForEnding()
 		{
 			if (endTask.UpdateFunction == null)
 			{

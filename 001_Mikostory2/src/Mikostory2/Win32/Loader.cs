@@ -55,9 +55,9 @@ namespace Mikostory2.Win32
 			gameForm.StartPosition = FormStartPosition.CenterScreen;
 			gameForm.FormBorderStyle = windowed ? FormBorderStyle.Sizable : FormBorderStyle.None;
 			gameForm.ClientSize = new Size(width, height);
-			var dllPass = System.Reflection.Assembly.GetExecutingAssembly();
-			var strm = dllPass.GetManifestResourceStream("Mikostory2.Win32.Publish.mikostory2.ico");
-			gameForm.Icon = new Icon(strm);
+			var assembly = System.Reflection.Assembly.GetExecutingAssembly();
+			var iconStream = assembly.GetManifestResourceStream("Mikostory2.Win32.Publish.mikostory2.ico");
+			gameForm.Icon = new Icon(iconStream);
 
 			// Exposes the form title to code that cannot see the form. It stays null until
 			// Initialize runs.

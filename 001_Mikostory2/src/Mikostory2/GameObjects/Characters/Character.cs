@@ -1011,15 +1011,15 @@ namespace Mikostory2.GameObjects.Characters
 			float normalDiffX = diffX / distance;
 			float normalDiffZ = diffZ / distance;
 
-			// cross is the dot product of the facing vector (cos, sin) with the normalized vector
+			// dot is the dot product of the facing vector (cos, sin) with the normalized vector
 			// running from the target to this character.
-			float cross = cos * normalDiffX + sin * normalDiffZ;
+			float dot = cos * normalDiffX + sin * normalDiffZ;
 			float sinTheta = cos * normalDiffZ - sin * normalDiffX;
 			// Signed angle between the facing direction and the direction to the target. The diff
 			// vector points from the target back to this character, so the code takes acos of
-			// -cross to get the angle toward the target, and sinTheta picks the side. The result
+			// -dot to get the angle toward the target, and sinTheta picks the side. The result
 			// is then clamped to ±maxRotation.
-			float angle = -(float)Math.Acos(-cross) * Math.Sign(sinTheta);
+			float angle = -(float)Math.Acos(-dot) * Math.Sign(sinTheta);
 
 			if (angle > maxRotation)
 			{
@@ -1539,15 +1539,15 @@ namespace Mikostory2.GameObjects.Characters
 
 				if (sinTheta > 0)
 				{
-					float tmpAngle = this.HeadRotation - Character.HeadRotationVelocity;
-					float cos2 = (float)Math.Cos(this.Rotation + tmpAngle);
-					float sin2 = (float)Math.Sin(this.Rotation + tmpAngle);
+					float steppedAngle = this.HeadRotation - Character.HeadRotationVelocity;
+					float cos2 = (float)Math.Cos(this.Rotation + steppedAngle);
+					float sin2 = (float)Math.Sin(this.Rotation + steppedAngle);
 					float sinTheta2 = sin2 * diffX - cos2 * diffZ;
 					// Steps only if the step does not cross past the target direction. This stops
 					// the head from jittering back and forth across it.
 					if (sinTheta2 > 0)
 					{
-						this.HeadRotation = tmpAngle;
+						this.HeadRotation = steppedAngle;
 						if (this.HeadRotation <= -MaxHeadRotation)
 						{
 							this.HeadRotation = -MaxHeadRotation;
@@ -1556,13 +1556,13 @@ namespace Mikostory2.GameObjects.Characters
 				}
 				else
 				{
-					float tmpAngle = this.HeadRotation + Character.HeadRotationVelocity;
-					float cos2 = (float)Math.Cos(this.Rotation + tmpAngle);
-					float sin2 = (float)Math.Sin(this.Rotation + tmpAngle);
+					float steppedAngle = this.HeadRotation + Character.HeadRotationVelocity;
+					float cos2 = (float)Math.Cos(this.Rotation + steppedAngle);
+					float sin2 = (float)Math.Sin(this.Rotation + steppedAngle);
 					float sinTheta2 = sin2 * diffX - cos2 * diffZ;
 					if (sinTheta2 < 0)
 					{
-						this.HeadRotation = tmpAngle;
+						this.HeadRotation = steppedAngle;
 						if (this.HeadRotation >= MaxHeadRotation)
 						{
 							this.HeadRotation = MaxHeadRotation;
@@ -1958,8 +1958,8 @@ namespace Mikostory2.GameObjects.Characters
 				}
 
 
-				// Slow down distance
-				float slowDownDistance = 1;
+				// Slow down factor
+				float slowDownFactor = 1;
 				// Within 0.1 m of the target, the budget is zeroed so Stop runs at the end of this
 				// frame.
 				if (remainingDistance <= AutoWalkStopDistance)
@@ -1968,11 +1968,11 @@ namespace Mikostory2.GameObjects.Characters
 				}
 				else if (this.MoveVelocity >= MinimumRunVelocity && remainingDistance <= RunSlowDownDistance && this.CurrentWaypointIndex == this.CurrentWaypoints.Length - 1)
 				{
-					slowDownDistance = remainingDistance / RunSlowDownDistance;
+					slowDownFactor = remainingDistance / RunSlowDownDistance;
 				}
 				else if (this.MoveVelocity < MinimumRunVelocity && remainingDistance <= WalkSlowDownDistance && this.CurrentWaypointIndex == this.CurrentWaypoints.Length - 1)
 				{
-					slowDownDistance = remainingDistance / WalkSlowDownDistance;
+					slowDownFactor = remainingDistance / WalkSlowDownDistance;
 				}
 				else if (remainingDistance <= ChangeWaypointDistance && this.CurrentWaypointIndex < this.CurrentWaypoints.Length - 1)
 				{
@@ -2015,7 +2015,7 @@ namespace Mikostory2.GameObjects.Characters
 					}
 				}
 
-				float moveVelocity = this.MoveVelocity * slowDownDistance;
+				float moveVelocity = this.MoveVelocity * slowDownFactor;
 				// Speeds strictly between 1.4 and 2.0 are pulled down to 1.4, so a blended speed
 				// never lands in the gap between the fastest walk and the slowest run. For
 				// example, 1.8 × a slow-down factor of 0.9 gives 1.62, which becomes 1.4 and plays

@@ -660,34 +660,34 @@ namespace Mikostory2.GameObjects.Stages
             ShotenDoorR.UpdateManual();
             // Horizontal offset of the player from the camera's fixed X of -0.6, used as one leg
             // of a circle of radius 10 around the player. Example: player at X = 5.4 gives
-            // radStage = 6.
-            var radStage = Kaede.PositionX - -0.6f;
-            // Clamp to [-10, 10] so radStage / 10 stays within [-1, 1]; outside that range
+            // offsetX = 6.
+            var offsetX = Kaede.PositionX - -0.6f;
+            // Clamp to [-10, 10] so offsetX / 10 stays within [-1, 1]; outside that range
             // Math.Asin returns NaN and the camera Z would become NaN.
-            if (radStage < -10.0f)
+            if (offsetX < -10.0f)
             {
-                radStage = -10.0f;
+                offsetX = -10.0f;
             }
-            else if (radStage > 10.0f)
+            else if (offsetX > 10.0f)
             {
-                radStage = 10.0f;
+                offsetX = 10.0f;
             }
             // Cos(Asin(r / 10)) * 10 is the other leg of the circle, sqrt(100 - r²). Example: r =
-            // 6 gives asin(0.6) ≈ 0.6435, cos ≈ 0.8, pZZ = 8. Together with the fixed X, this
-            // keeps the camera's horizontal distance to the player at 10.
-            var asinRadS = (float)Math.Asin(radStage / 10.0f);
-            // pZZ goes from 10 when the player is level with the camera's X down to 0 at the ±10
-            // clamp. A player far to the side therefore pulls the camera up level with them in Z,
-            // instead of letting it drift further away.
-            var pZZ = 10.0f * (float)Math.Cos(asinRadS);
+            // 6 gives asin(0.6) ≈ 0.6435, cos ≈ 0.8, trailDistanceZ = 8. Together with the fixed X,
+            // this keeps the camera's horizontal distance to the player at 10.
+            var angle = (float)Math.Asin(offsetX / 10.0f);
+            // trailDistanceZ goes from 10 when the player is level with the camera's X down to 0 at
+            // the ±10 clamp. A player far to the side therefore pulls the camera up level with them
+            // in Z, instead of letting it drift further away.
+            var trailDistanceZ = 10.0f * (float)Math.Cos(angle);
             FieldCamera.LookAtX = Kaede.PositionX;
             FieldCamera.LookAtY = 0.8f;
             FieldCamera.LookAtZ = Kaede.PositionZ;
             FieldCamera.PositionX = -0.6f;
             FieldCamera.PositionY = 2.5f;
-            // The camera trails the player on the negative Z side by pZZ. Example: player at Z = 3
-            // with pZZ = 8 puts the camera at Z = -5.
-            FieldCamera.PositionZ = Kaede.PositionZ - pZZ;
+            // The camera trails the player on the negative Z side by trailDistanceZ. Example: player
+            // at Z = 3 with trailDistanceZ = 8 puts the camera at Z = -5.
+            FieldCamera.PositionZ = Kaede.PositionZ - trailDistanceZ;
             // Lower bound on camera Z. Near the forest exit, where the walkable outline reaches
             // about Z = -18, the camera then stops following backwards. Once clamped, the 10-unit
             // distance to the player no longer holds.

@@ -141,7 +141,7 @@ namespace Mikostory2.Win32.Debug
 			// Each corner is found from the centre by angle and half-diagonal length. The fifth
 			// angle repeats the first because DrawLines does not close the outline. For a 4 × 2
 			// rectangle, half-sizes are 2 and 1, so the radius is √5 ≈ 2.236.
-			var degs = new float[] {
+			var angles = new float[] {
 				rectangle.Rotation + UtilMath.Atan2Safe(+height, +width),
 				rectangle.Rotation + UtilMath.Atan2Safe(+height, -width),
 				rectangle.Rotation + UtilMath.Atan2Safe(-height, -width),
@@ -149,7 +149,7 @@ namespace Mikostory2.Win32.Debug
 				rectangle.Rotation + UtilMath.Atan2Safe(+height, +width),
 			};
 
-			var points = degs.Select(theta => WorldToScreen(new PointF(
+			var points = angles.Select(theta => WorldToScreen(new PointF(
 				rectangle.X + radius * (float)Math.Cos(theta),
 				rectangle.Z + radius * (float)Math.Sin(theta)),
 				new PointF(PlayerCollider.X, PlayerCollider.Z),
