@@ -269,8 +269,7 @@ namespace Mikostory2.Data
                 writer.Write(this.AmiYukaState); 
                 writer.Write(this.LastAmiYukaPartID); 
 
-                byte[] data = stream.ToArray(); 
-                return data; 
+                return stream.ToArray(); 
             } 
         } 
 

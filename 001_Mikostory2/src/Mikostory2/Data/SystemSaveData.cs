@@ -38,52 +38,49 @@ namespace Mikostory2.Data
                 {
                     using (BinaryReader binaryReader = new BinaryReader(memoryStream, Encoding.UTF8))
                     {
-                        int num = binaryReader.ReadInt32();
-                        bool flag = num >= 1;
-                        if (flag)
+                        int version = binaryReader.ReadInt32();
+                        if (version >= 1)
                         {
                             this.Language = (LanguageType)binaryReader.ReadInt32();
-                            int num2 = binaryReader.ReadInt32();
+                            int schoolAreaPartCount = binaryReader.ReadInt32();
                             // A negative count runs zero iterations, and duplicate values collapse
                             // in the set.
-                            int num3 = 0;
-                            while (num3 < num2)
+                            int schoolAreaPartIndex = 0;
+                            while (schoolAreaPartIndex < schoolAreaPartCount)
                             {
                                 this.InoriSchoolAreaParts.Add(binaryReader.ReadInt32());
-                                num3++;
+                                schoolAreaPartIndex++;
                             }
-                            int num4 = binaryReader.ReadInt32();
-                            int num5 = 0;
-                            while (num5 < num4)
+                            int forestBPartCount = binaryReader.ReadInt32();
+                            int forestBPartIndex = 0;
+                            while (forestBPartIndex < forestBPartCount)
                             {
                                 this.InoriForestBParts.Add(binaryReader.ReadInt32());
-                                num5++;
+                                forestBPartIndex++;
                             }
-                            int num6 = binaryReader.ReadInt32();
-                            int num7 = 0;
-                            while (num7 < num6)
+                            int endingCount = binaryReader.ReadInt32();
+                            int endingIndex = 0;
+                            while (endingIndex < endingCount)
                             {
                                 this.ClearedEndings.Add(binaryReader.ReadInt32());
-                                num7++;
+                                endingIndex++;
                             }
                         }
-                        bool flag2 = num >= 3;
-                        if (flag2)
+                        if (version >= 3)
                         {
                             this.MaximumAmiYuka = binaryReader.ReadInt32();
                             this.DefeatedHonoka = binaryReader.ReadBoolean();
                             this.IgnoredTsukasa = binaryReader.ReadBoolean();
                             this.IgnoredTsukasaAgain = binaryReader.ReadBoolean();
                         }
-                        bool flag3 = num >= 4;
-                        if (flag3)
+                        if (version >= 4)
                         {
-                            int num8 = binaryReader.ReadInt32();
-                            int num9 = 0;
-                            while (num9 < num8)
+                            int scriptCount = binaryReader.ReadInt32();
+                            int scriptIndex = 0;
+                            while (scriptIndex < scriptCount)
                             {
                                 this.ClearedScripts.Add(binaryReader.ReadString());
-                                num9++;
+                                scriptIndex++;
                             }
                         }
                     }
@@ -110,32 +107,31 @@ namespace Mikostory2.Data
                     // A set holds no duplicates, so Count equals the number of values written
                     // after it.
                     binaryWriter.Write(this.InoriSchoolAreaParts.Count);
-                    foreach (int current in this.InoriSchoolAreaParts)
+                    foreach (int part in this.InoriSchoolAreaParts)
                     {
-                        binaryWriter.Write(current);
+                        binaryWriter.Write(part);
                     }
                     binaryWriter.Write(this.InoriForestBParts.Count);
-                    foreach (int current2 in this.InoriForestBParts)
+                    foreach (int part in this.InoriForestBParts)
                     {
-                        binaryWriter.Write(current2);
+                        binaryWriter.Write(part);
                     }
                     binaryWriter.Write(this.ClearedEndings.Count);
-                    foreach (int current3 in this.ClearedEndings)
+                    foreach (int ending in this.ClearedEndings)
                     {
-                        binaryWriter.Write(current3);
+                        binaryWriter.Write(ending);
                     }
                     binaryWriter.Write(this.MaximumAmiYuka);
                     binaryWriter.Write(this.DefeatedHonoka);
                     binaryWriter.Write(this.IgnoredTsukasa);
                     binaryWriter.Write(this.IgnoredTsukasaAgain);
                     binaryWriter.Write(this.ClearedScripts.Count);
-                    foreach (string current4 in this.ClearedScripts)
+                    foreach (string script in this.ClearedScripts)
                     {
                         // Written length-prefixed as UTF-8, matching ReadString in Read.
-                        binaryWriter.Write(current4);
+                        binaryWriter.Write(script);
                     }
-                    byte[] array = memoryStream.ToArray();
-                    result = array;
+                    result = memoryStream.ToArray();
                 }
             }
             return result;
