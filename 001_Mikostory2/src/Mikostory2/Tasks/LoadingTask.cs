@@ -52,8 +52,7 @@ namespace Mikostory2.Tasks {
 		}
 		
 		public void Run() {
-			bool resouresAvailable = Resources.Ready;
-			if(!resouresAvailable && IsLoadingEnabled()) {
+			if(!Resources.Ready && IsLoadingEnabled()) {
 				if(!renderer.Enabled) {
 					renderer.Enabled = true;
 					renderer.Time = 0.0f;

@@ -1134,12 +1134,12 @@ namespace Mikostory2.GameObjects.Characters
 				};
 			}
 
-			this.PrimaryColliderEntry.MainCollider.Initialize(11);
+			this.PrimaryColliderEntry.MainCollider.Initialize((int)CharacterType.Max);
 			if (this.PrimaryColliderEntry.OtherColliders != null)
 			{
 				foreach (CollisionCircle collider in this.PrimaryColliderEntry.OtherColliders)
 				{
-					collider.Initialize(11);
+					collider.Initialize((int)CharacterType.Max);
 				}
 			}
 			// The colliders stay disabled until CreateObjects sets Visible to true.

@@ -61,7 +61,7 @@ namespace Mikostory2.GameObjects.Stages {
             this.Type = type;
             // Characters are stored in PrimaryColliderEntries by their type value, so every
             // character type value must be a valid index there.
-            CollisionWorld = new CollisionWorld(3, 11);
+            CollisionWorld = new CollisionWorld(3, (int)CharacterType.Max);
 
             // Add characters to be collided to CollisionWorld
             foreach (Character chara in this.Characters) {

@@ -4531,18 +4531,10 @@ namespace Mikostory2.GameObjects.Stages
 			// Exit zones are 4 by 4 and built with the last argument false, unlike the solid walls
 			// and obstacles built with true. Each one sits at an opening in the boundary loop, for
 			// example the east opening between z 0.903 and 4.27 at x around 28.7.
-			CollisionRectangle value = new CollisionRectangle(18.5f, 2.5f, 4f, 4f, 0f, false);
-			ToDormitoryAreaCollider = value;
-			CollisionWorld.AddCollider(value);
-			CollisionRectangle value2 = new CollisionRectangle(2.5f, -14.5f, 4f, 4f, 0f, false);
-			ToForestBCollider = value2;
-			CollisionWorld.AddCollider(value2);
-			CollisionRectangle value3 = new CollisionRectangle(-17.5f, -1.5f, 4f, 4f, 0f, false);
-			ToSchoolAreaCollider = value3;
-			CollisionWorld.AddCollider(value3);
-			CollisionRectangle value4 = new CollisionRectangle(-7f, 23f, 4f, 4f, 0f, false);
-			ToVillageCollider = value4;
-			CollisionWorld.AddCollider(value4);
+			CollisionWorld.AddCollider(ToDormitoryAreaCollider = new CollisionRectangle(18.5f, 2.5f, 4f, 4f, 0f, false));
+			CollisionWorld.AddCollider(ToForestBCollider = new CollisionRectangle(2.5f, -14.5f, 4f, 4f, 0f, false));
+			CollisionWorld.AddCollider(ToSchoolAreaCollider = new CollisionRectangle(-17.5f, -1.5f, 4f, 4f, 0f, false));
+			CollisionWorld.AddCollider(ToVillageCollider = new CollisionRectangle(-7f, 23f, 4f, 4f, 0f, false));
 			// Radius-2 circles match the trees whose Y offset is 0 (see the tree entries).
 			CollisionWorld.AddCollider(new CollisionCircle(-7.707f, 10.351f, 2f, true));
 			CollisionWorld.AddCollider(new CollisionCircle(9.704f, -3.542f, 2f, true));

@@ -846,7 +846,7 @@ namespace Mikostory2.GameObjects.Stages
 
             this.InfirmaryDoorL = Syouji.Create(this,
                 this.Resources["stage/school_doa_05.sm"],
-                new CollisionRectangle(CorridorRailZ, -4.5375f, 0.900f, 0.025f, 0.0f, true),
+                new CollisionRectangle(-5.500f, -4.5375f, 0.900f, 0.025f, 0.0f, true),
                 Syouji.OpenLeft, Syouji.SyoujiType.Genkan);
             this.InfirmaryDoorR = Syouji.Create(this,
                 this.Resources["stage/school_doa_06.sm"],

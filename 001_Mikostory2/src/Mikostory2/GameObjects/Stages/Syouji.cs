@@ -3,6 +3,7 @@ using System;
 using Mirai.Common;
 using Mirai.Common.Graphics;
 using Mirai.Common.Physics;
+using Mirai.Common.System;
 using Mirai.Common.Util;
 
 namespace Mikostory2.GameObjects.Stages
@@ -202,7 +203,7 @@ namespace Mikostory2.GameObjects.Stages
 					return false;
 
 				// 1/42 per tick, so a full slide from 0 to 1 takes 42 ticks.
-				openDistance += 0.0238095238f;
+				openDistance += 1f / (OpenDuration * Game.LogicFramerate);
 
 				if (openDistance >= 1)
 				{
@@ -236,7 +237,7 @@ namespace Mikostory2.GameObjects.Stages
 				if (state != SlideState.Closing)
 					return false;
 
-				openDistance -= 0.0238095238f;
+				openDistance -= 1f / (OpenDuration * Game.LogicFramerate);
 
 				if (openDistance <= 0)
 				{

@@ -61,15 +61,15 @@ namespace Mikostory2.Tasks.Game
             float t = 0.0f;
             // Keys are indexed by scan code. Left wins over right, and vertical keys only add a
             // diagonal to a horizontal key.
-            if (Input.Keyboard.Keys[203])
+            if (Input.Keyboard.Keys[Key.Left])
             {
-                if (Input.Keyboard.Keys[208])
+                if (Input.Keyboard.Keys[Key.Down])
                 {
                     // In this angle system 90 degrees goes with the key in the first check and 270
                     // with the other.
                     t = UtilMath.DegToRad(135.0f); r = 1.0f;
                 }
-                else if ((Input.Keyboard.Keys[200]))
+                else if ((Input.Keyboard.Keys[Key.Up]))
                 {
                     t = UtilMath.DegToRad(225.0f); r = 1.0f;
                 }
@@ -78,13 +78,13 @@ namespace Mikostory2.Tasks.Game
                     t = UtilMath.DegToRad(180.0f); r = 1.0f;
                 }
             }
-            else if (Input.Keyboard.Keys[205])
+            else if (Input.Keyboard.Keys[Key.Right])
             {
-                if (Input.Keyboard.Keys[208])
+                if (Input.Keyboard.Keys[Key.Down])
                 {
                     t = UtilMath.DegToRad(45.0f); r = 1.0f;
                 }
-                else if ((Input.Keyboard.Keys[200]))
+                else if ((Input.Keyboard.Keys[Key.Up]))
                 {
                     t = UtilMath.DegToRad(315.0f); r = 1.0f;
                 }
@@ -93,11 +93,11 @@ namespace Mikostory2.Tasks.Game
                     t = UtilMath.DegToRad(0.0f); r = 1.0f;
                 }
             }
-            else if (Input.Keyboard.Keys[208])
+            else if (Input.Keyboard.Keys[Key.Down])
             {
                 t = UtilMath.DegToRad(90.0f); r = 1.0f;
             }
-            else if (Input.Keyboard.Keys[200])
+            else if (Input.Keyboard.Keys[Key.Up])
             {
                 t = UtilMath.DegToRad(270.0f); r = 1.0f;
             }
@@ -108,7 +108,7 @@ namespace Mikostory2.Tasks.Game
             {
                 this.TargetCharacter.InteractionCharacter = null;
             }
-            if (Input.Keyboard.Keys[57])
+            if (Input.Keyboard.Keys[Key.Space])
             {
                 Character c = null;
                 float cds = 0.0f;
