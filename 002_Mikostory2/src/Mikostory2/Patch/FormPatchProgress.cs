@@ -108,9 +108,9 @@ namespace Mikostory2.Patch
         }
 
         /// <summary>
-        /// パッチファイルのパス
+        /// ゲームの実行ファイル (mikostory2.exe) のパス
         /// </summary>
-        public string PatchPath { get; set; }
+        public string GameExePath { get; set; }
 
         /// <summary>
         /// フォーム読み込み時の処理
@@ -120,8 +120,8 @@ namespace Mikostory2.Patch
         private void FormPatchProgress_Load(object sender, EventArgs e)
         {
             this.patch = new Patch();
-            // The patch is given the folder that holds the patch file, not the file itself.
-            this.patch.Start(Path.GetDirectoryName(this.PatchPath));
+            // The patch is given the folder that holds the game's exe, not the file itself.
+            this.patch.Start(Path.GetDirectoryName(this.GameExePath));
 
             this.progressBarMarquee.Style = ProgressBarStyle.Blocks;
             this.progressBarMarquee.Value = 0;

@@ -341,8 +341,7 @@ namespace Mikostory2.Patch
                     outputStream.Write(encryptedFileBytes, 0, encryptedFileBytes.Length);
                 }
             }
-            var newBytes = ReadEmbeddedFile("mikostory2.exe");
-            File.WriteAllBytes(Path.Combine(WorkPath, "mikostory2.exe"), newBytes);
+            File.WriteAllBytes(Path.Combine(WorkPath, "mikostory2.exe"), ReadEmbeddedFile("mikostory2.exe"));
         }
 
         private byte[] ReadOriginalFile(string fileName)

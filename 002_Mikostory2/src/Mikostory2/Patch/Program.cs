@@ -35,7 +35,7 @@ namespace Mikostory2.Patch
                 return;
             }
 
-            var progressForm = new FormPatchProgress { PatchPath = exePath };
+            var progressForm = new FormPatchProgress { GameExePath = exePath };
             progressForm.ShowDialog();
         }
     }
