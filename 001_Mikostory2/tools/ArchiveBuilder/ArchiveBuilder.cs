@@ -237,9 +237,6 @@ namespace Mikostory2.Tools
 		}
 
 		/// <summary>
-		/// スクリプト (.s) の本文。形式が決まるまでは空。
-		/// </summary>
-		/// <summary>
 		/// 仮の台本 (ScriptedPart の 1 行 1 動作の形式): 画面を明るくし、その場面の楓の最初の声があれば
 		/// 読み込んで再生し (字幕が出る)、終わる。
 		/// </summary>
