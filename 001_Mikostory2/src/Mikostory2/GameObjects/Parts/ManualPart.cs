@@ -1472,8 +1472,8 @@ namespace Mikostory2.GameObjects.Parts
         /// <param name="time">秒数</param>
         protected void AnimateCamera(float x, float z, float y, float x0, float z0, float y0, float x1, float z1, float y1, float time)
         {
-            // The duration is converted at Game.LogicFramerate (60) ticks per second and truncated. For example,
-            // time 2.5 gives 150 frames, and time under 1/60 gives 0 frames.
+            // The duration is converted at Game.LogicFramerate (60) ticks per second and truncated.
+            // For example, time 2.5 gives 150 frames, and time under 1/60 gives 0 frames.
             int frames = (int)(time * Game.LogicFramerate);
             int currentFrame = 0;
             // The position and the start target are set immediately, so the first rendered frame
