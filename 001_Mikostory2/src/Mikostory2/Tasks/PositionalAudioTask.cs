@@ -170,7 +170,8 @@ namespace Mikostory2.Tasks
 			float cameraDeltaXNormalized = cameraDeltaX / cameraDelta;
 			float cameraDeltaZNormalized = cameraDeltaZ / cameraDelta;
 			
-			// Entries are never removed, so finished players keep being updated.
+			// Finished players are dropped before the rest are updated.
+			Entries.RemoveAll(entry => !Audio.IsSFXValid(entry.Player));
 			foreach (AudioEntry entry in Entries)
 			{
 				SetAudioParameters(entry, cameraDeltaXNormalized, cameraDeltaZNormalized);
